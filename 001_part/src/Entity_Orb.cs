@@ -131,7 +131,7 @@ public class Entity_Orb : MonoBehaviour {
 			}
 		}else{
 			
-			if(target.GetComponent<Mover_Platform>().activated && target.GetComponent<Mover_Platform>().estadoActual != Mover_Platform.Estado.Traveling)
+			if(target.GetComponent<Mover_Platform>().activated && target.GetComponent<Mover_Platform>().estadoActual != Mover_Platform.Estado.TraveltoA && target.GetComponent<Mover_Platform>().estadoActual != Mover_Platform.Estado.TraveltoB && target.GetComponent<Mover_Platform>().estadoActual != Mover_Platform.Estado.TraveltoC)
 			{
 				target.GetComponent<Mover_Platform>().activated=false;
 				target.GetComponent<Mover_Platform>().estadoAnterior=target.GetComponent<Mover_Platform>().estadoActual;

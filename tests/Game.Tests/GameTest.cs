@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts a fresh world with the build's scenes registered and its own data folder.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string m_dataDir;
+
+	protected GameTest()
+	{
+		m_dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
+		AppVersion.BUILD_MODE = AppVersion.DEBUG_MODE.MASTER_MODE;
+		Host.Reset();
+		Program.RegisterScenes();
+	}
+
+	public virtual void Dispose()
+	{
+		Host.Reset();
+		if (Directory.Exists(m_dataDir)) Directory.Delete(m_dataDir, true);
+	}
+}
