@@ -98,7 +98,7 @@ public class LevelData : MonoBehaviour {
 	}
 	public static bool GetBloomFX(bool defaultValue = true)
 	{
-		return false;
+		return SaveGame.GetInt("BloomFX", defaultValue ? 1 : 0) == 1;
 	}
 	public static void SetColorFX(bool value)
 	{
@@ -107,7 +107,7 @@ public class LevelData : MonoBehaviour {
 	}
 	public static bool GetColorFX(bool defaultValue = true)
 	{
-		return false;
+		return SaveGame.GetInt("ColorFX", defaultValue ? 1 : 0) == 1;
 	}
 	public static void SetPaintFX(bool value)
 	{
@@ -116,7 +116,7 @@ public class LevelData : MonoBehaviour {
 	}
 	public static bool GetPaintFX(bool defaultValue = true)
 	{
-		return false;
+		return SaveGame.GetInt("PaintFX", defaultValue ? 1 : 0) == 1;
 	}
 	
 	public int Get_Saved_World(){

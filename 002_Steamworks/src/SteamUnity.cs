@@ -3,10 +3,11 @@
  * initialization flag. Awake or Init runs init, which claims the static slot, keeps the object
  * across scene loads, calls Loadgame through initSteam and registers OnSavegame with SaveGame.
  * Each public static helper reads Instance first, so calling one can create the object. The helper
- * then forwards to its private counterpart only when m_steamInitialized is true, and no shown code
- * sets that flag true.
+ * then forwards to its private counterpart only when m_steamInitialized is true, which initSteam
+ * sets from the Steam client's init. Savegame and Loadgame keep savegame.dat in its remote storage.
  */
 using UnityEngine;
+using Steamworks;
 
 // This MonoBehaviour acts as a proxy to triggering Steam from Unity scripts
 public class SteamUnity : MonoBehaviour
@@ -89,6 +90,7 @@ public class SteamUnity : MonoBehaviour
         {
             return;
         }
+        m_steamInitialized = SteamAPI.Init();
         Loadgame();
     }
 
@@ -97,26 +99,27 @@ public class SteamUnity : MonoBehaviour
         // Clearing the flag on quit makes every later helper return false without reaching the
         // private methods.
         m_steamInitialized = false;
+        SteamAPI.Shutdown();
     }
 
     private bool _SetAchievement(string key)
     {
-        return false;
+        return SteamUserStats.SetAchievement(key);
     }
 
     private bool _SetAchievementProgress(string key, uint current, uint max)
     {
-        return false;
+        return SteamUserStats.IndicateAchievementProgress(key, current, max);
     }
 
     private bool _StoreStats()
     {
-        return false;
+        return SteamUserStats.StoreStats();
     }
 
     private bool _ClearAchievement(string key)
     {
-        return false;
+        return SteamUserStats.ClearAchievement(key);
     }
 
     // Helper for setting achievements
@@ -164,12 +167,12 @@ public class SteamUnity : MonoBehaviour
 
     private bool _SetStat(string key, int value)
     {
-        return false;
+        return SteamUserStats.SetStat(key, value);
     }
 
     private bool _SetStat(string key, float value)
     {
-        return false;
+        return SteamUserStats.SetStat(key, value);
     }
 
     // Helper to set stats
@@ -198,9 +201,18 @@ public class SteamUnity : MonoBehaviour
     /// </summary>
     public static void Savegame(byte[] data)
     {
+        if (data.Length <= MAX_FILE_SIZE)
+        {
+            SteamRemoteStorage.FileWrite(MESSAGE_FILE_NAME, data, data.Length);
+        }
     }
 
     public static void Loadgame()
     {
+        byte[] data = new byte[MAX_FILE_SIZE];
+        if (SteamRemoteStorage.FileRead(MESSAGE_FILE_NAME, data, MAX_FILE_SIZE) > 0)
+        {
+            SaveGame.Load(data);
+        }
     }
 }

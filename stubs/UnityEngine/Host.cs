@@ -53,6 +53,12 @@ namespace UnityEngine
 		// forgets the whole world, as a new start of the program would
 		public static void Reset()
 		{
+			// what the old world held compares null, as a new program's statics would be
+			foreach (GameObject go in s_objects)
+			{
+				go.m_destroyed = true;
+				foreach (Component c in go.m_components) c.m_destroyed = true;
+			}
 			s_objects.Clear();
 			s_destroys.Clear();
 			s_invokes.Clear();
