@@ -17,6 +17,7 @@ public class KeyInput : MonoBehaviour
 	{
 		m_instance = this;
 		DontDestroyOnLoad(m_instance.gameObject);
+		SteamUnity.Init();
 		LoadKeymap();
 	}
 	

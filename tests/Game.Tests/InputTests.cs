@@ -1,0 +1,164 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// MasterInput with the engine's input, the key map, the on-screen pad and the controller cursor.
+public class InputTests : GameTest
+{
+	public override void Dispose()
+	{
+		MasterInput.ForceUseController = false;
+		MasterInput.forceTouchCabability = false;
+		base.Dispose();
+	}
+
+	// an object whose fields are set before Awake, as a scene sets them
+	public static T Build<T>(string name, Action<T> setup) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		T c = go.AddComponent<T>();
+		setup(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	static InputSample Listen(params string[] buttons)
+	{
+		return Build<InputSample>("InputSample", s => s.m_listenButtons = buttons);
+	}
+
+	static Camera MainCamera()
+	{
+		GameObject go = new GameObject("Main Camera");
+		go.tag = "MainCamera";
+		go.transform.position = new Vector3(0f, 0f, -10f);
+		return go.AddComponent<Camera>();
+	}
+
+	[Fact]
+	public void InjectedPressIsDownInItsFrameReleasedInTheNextAndOredWithTheEngine()
+	{
+		MasterInput.SetButtonDown("Jump");
+		MasterInput.SetMouseButtonDown(1);
+		Assert.True(MasterInput.GetButtonDown("Jump") && MasterInput.GetButton("Jump") && MasterInput.GetMouseButtonDown(1));
+		Host.Frame();
+		Assert.True(MasterInput.GetButtonUp("Jump") && MasterInput.GetMouseButtonUp(1) && MasterInput.anyKeyDown);
+		MasterInput.SetButtonDown("Jump");
+		Assert.False(MasterInput.GetButtonDown("Jump"));
+		Host.Frames(3);
+		Assert.False(MasterInput.GetButton("Jump") || MasterInput.GetButtonUp("Jump") || MasterInput.anyKeyDown);
+
+		Host.SetButton("Jump", true);
+		Host.Frame();
+		Assert.True(MasterInput.GetButtonDown("Jump"));
+		MasterInput.forceTouchCabability = true;
+		Assert.False(MasterInput.GetButton("Jump"));
+		MasterInput.SetButton("Jump");
+		Assert.True(MasterInput.GetButton("Jump"));
+	}
+
+	[Fact]
+	public void ControllerAndTouchSwitchAsTheCodeSays()
+	{
+		Host.JoystickNames.Add("Pad");
+		MasterInput.GetButton("Jump");
+		Host.Frame();
+		Assert.True(MasterInput.UseController);
+		Host.JoystickNames.Clear();
+		Host.Frame();
+		Assert.False(MasterInput.UseController);
+		MasterInput.ForceUseController = true;
+		Host.Frame();
+		Assert.True(MasterInput.UseController);
+		MasterInput.ForceUseController = false;
+		Host.Frame();
+		Assert.False(MasterInput.UseController);
+
+		Assert.False(MasterInput.HasTouchCapabilities());
+		Host.MousePresent = false;
+		Assert.True(MasterInput.HasTouchCapabilities());
+	}
+
+	static KeyInput NewKeyInput()
+	{
+		return Build<KeyInput>("KeyInput", k => k.m_keyButtonList = new[] {
+			new KeyInput.KeyButton { m_action = "Jump", m_key = "space" },
+			new KeyInput.KeyButton { m_action = "Right", m_key = "d", m_continuousInput = true } });
+	}
+
+	[Fact]
+	public void RemappedKeyDrivesItsButtonAndTheKeymapComesBackOnTheNextStart()
+	{
+		NewKeyInput();
+		InputSample sample = Listen("Jump", "Right");
+		UI_Text_Controls control = Build<UI_Text_Controls>("Jump_Key", c => { c.gameObject.AddComponent<TextMesh>(); c.m_action = "Jump"; });
+		Host.Frame();
+		Assert.Equal("space", control.GetComponent<TextMesh>().text);
+		control.SendMessage("OnMouseDown");
+		Host.InputString = "x";
+		Host.Frame();
+		Host.InputString = "";
+		Assert.Equal("x", SaveGame.GetString("KeyInput_Jump", ""));
+
+		Host.SetKey("x", true);
+		Host.SetKey("d", true);
+		Host.Frame();
+		Assert.Contains("Button Jump Down", sample.guiText.text);
+		Assert.Contains("Button Right Press", sample.guiText.text);
+
+		Host.Quit();
+		Host.Reset();
+		SaveGame.DeleteAll();
+		KeyInput keys = NewKeyInput();
+		Host.Frame();
+		Assert.Equal("x", keys.GetKey("Jump"));
+		Assert.Empty(Host.Errors);
+	}
+
+	static PadInput NewPad()
+	{
+		MainCamera();
+		return Build<PadInput>("Pad", p => {
+			p.m_currentLayoutName = "Right";
+			p.m_padButtons = new[] { new PadInput.PadButton {
+				m_buttonAction = "Jump", m_enabled = true, m_generateBlocker = true, m_onTouchOverlayColor = Color.red,
+				m_guiTexture = new GameObject("Button").AddComponent<GUITexture>(),
+				m_layoutList = new[] { new PadInput.PadButton.Layout { m_name = "Right", m_rightToLeft = true, m_size = new Vector2(0.2f, 0.2f), m_offset = new Vector2(0.1f, 0.1f) } } } };
+		});
+	}
+
+	[Fact]
+	public void PadButtonsAreLaidOutFromTheScreenHeightAndATouchOrClickPressesThem()
+	{
+		PadInput pad = NewPad();
+		InputSample sample = Listen("Jump");
+		GUITexture button = pad.m_padButtons[0].m_guiTexture;
+		Host.Frame();
+		Assert.Equal(144f, button.pixelInset.width, 3);
+		Assert.Equal(0.83125f, button.transform.position.x, 4);
+		Assert.Equal(0.1f, button.transform.position.y, 4);
+		Assert.Equal(new Vector3(2f, 2f, 0f), ((BoxCollider)pad.transform.Find("Jump_blocker").collider).size);
+		Assert.Equal("", sample.guiText.text);
+
+		Host.Touches.Add(new Touch { position = new Vector2(1100f, 100f) });
+		Host.Frame();
+		Assert.Contains("Button Jump Down", sample.guiText.text);
+		Assert.Equal(Color.red, button.color);
+		Host.Touches.Clear();
+		Host.Frames(3);
+		Assert.Equal(Color.grey, button.color);
+		sample.guiText.text = "";
+		Host.MousePosition = new Vector3(1070f, 80f, 0f);
+		Host.SetMouseButton(0, true);
+		Host.Frame();
+		Assert.Contains("Button Jump Down", sample.guiText.text);
+
+		Screen.SetResolution(1024, 768, false);
+		Host.Frame();
+		Assert.Equal(153.6f, button.pixelInset.width, 3);
+		Assert.Equal(0.775f, button.transform.position.x, 4);
+		Assert.Equal(1, pad.transform.childCount);
+		Assert.Empty(Host.Errors);
+	}
+}
