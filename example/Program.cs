@@ -28,8 +28,49 @@ public static class Program
 	// scene 0: the loader, the objects kept for the whole game, the configuration and the key map
 	public static void BuildPreEverything()
 	{
-		new GameObject("HoldAll").AddComponent<HoldAll>();
+		BuildHoldAll();
 		new GameObject("GameConfig").AddComponent<GameConfig>();
+	}
+
+	// HoldAll keeps the music, ambience and sound effect files for the whole game; a scene's lists are empty, never null
+	public static void BuildHoldAll()
+	{
+		GameObject holdAll = new GameObject("HoldAll");
+		holdAll.AddComponent<HoldAll>();
+
+		AudioClip menuTheme = new AudioClip { name = "Menu_Theme", length = 90f };
+		AudioClip midgardTheme = new AudioClip { name = "Midgard_Theme", length = 120f };
+		MusicFiles music = Child(holdAll, "__MusicFiles").AddComponent<MusicFiles>();
+		music.m_otherAudios = new[] {
+			new MusicFiles.MusicConfig { m_levelName = "Splash", m_audioClip = menuTheme },
+			new MusicFiles.MusicConfig { m_levelName = "Menu", m_audioClip = menuTheme } };
+		music.m_midgardAudios = new[] {
+			new MusicFiles.MusicConfig { m_levelName = "M_L1", m_audioClip = midgardTheme },
+			new MusicFiles.MusicConfig { m_levelName = "M_L2", m_audioClip = midgardTheme } };
+		music.m_muspellAudios = music.m_jotunheimAudios = music.m_niefelheimAudios = music.m_helAudios = music.m_vanaheimAudios =
+			music.m_alfheimAudios = music.m_svartalfheimAudios = music.m_asgardAudios = music.m_poemAudios = new MusicFiles.MusicConfig[0];
+
+		AmbientFiles ambient = Child(holdAll, "__AmbientFiles").AddComponent<AmbientFiles>();
+		ambient.m_midgardAudios = new[] {
+			new AmbientFiles.MusicConfig { m_levelName = "M_L1", m_audioClip = new AudioClip { name = "Midgard_Forest", length = 60f } } };
+		ambient.m_muspellAudios = ambient.m_jotunheimAudios = ambient.m_niefelheimAudios = ambient.m_helAudios =
+			ambient.m_vanaheimAudios = ambient.m_alfheimAudios = ambient.m_svartalfheimAudios = ambient.m_asgardAudios = new AmbientFiles.MusicConfig[0];
+
+		Child(holdAll, "__SFXFiles").AddComponent<SFXFiles>().m_sfxAudios = new[] {
+			Sound("Cursor_Click", 0.2f, false), Sound("Cursor_Hover", 0.2f, false), Sound("EndLevel", 2f, false),
+			Sound("PoemScreens_Click1", 0.3f, false), Sound("PoemScreens_Click2", 0.3f, false), Sound("Swim", 1f, true) };
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	static SFXFiles.SFXConfig Sound(string name, float length, bool isLoop)
+	{
+		return new SFXFiles.SFXConfig { m_sfxName = name, m_audioClip = new AudioClip { name = name, length = length }, m_isLoop = isLoop };
 	}
 
 	public static void Main(string[] args)
