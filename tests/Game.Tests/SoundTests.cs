@@ -15,23 +15,31 @@ public class SoundTests : GameTest
 		StartSound();
 	}
 
+	// leaves Grid with the volumes and switches a new program starts with, for the tests that follow
+	public override void Dispose()
+	{
+		SaveGame.DeleteAll();
+		NewGrid();
+		base.Dispose();
+	}
+
 	// scene 0's sound objects, the saved game loaded as Loader does, and Grid found afresh as a new program would
 	static void StartSound()
 	{
 		Program.BuildHoldAll();
 		SteamUnity.Init();
-		// the runtime runs a static constructor once per process: clear Grid's statics and call it again
+		NewGrid();
+	}
+
+	// the runtime runs a static constructor once per process: clear Grid's statics and call it again
+	static void NewGrid()
+	{
 		foreach (FieldInfo f in typeof(Grid).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
 		DynamicMethod init = new DynamicMethod("InitGrid", null, Type.EmptyTypes, typeof(Grid).Module, true);
 		ILGenerator il = init.GetILGenerator();
 		il.Emit(OpCodes.Call, typeof(Grid).TypeInitializer);
 		il.Emit(OpCodes.Ret);
 		init.Invoke(null, null);
-	}
-
-	static void Level(string name, Action build)
-	{
-		Host.AddScene(name, build);
 	}
 
 	static AudioSource Playing(string clipName)
@@ -42,8 +50,8 @@ public class SoundTests : GameTest
 	[Fact]
 	public void MusicFadesInItsLevelsClipAndGoesOnInALevelWithTheSameClip()
 	{
-		Level("M_L1", () => new GameObject("Music").AddComponent<Music>());
-		Level("M_L2", () => new GameObject("Music").AddComponent<Music>());
+		Host.AddScene("M_L1", () => new GameObject("Music").AddComponent<Music>());
+		Host.AddScene("M_L2", () => new GameObject("Music").AddComponent<Music>());
 		Host.StartScene("M_L1");
 		Host.Frame();
 		AudioSource music = Grid.Musics.MusicAudioSource;
@@ -62,8 +70,8 @@ public class SoundTests : GameTest
 	[Fact]
 	public void AmbientPlaysItsLevelsAmbienceOrStopsIt()
 	{
-		Level("M_L1", () => new GameObject("Ambient").AddComponent<Ambient>());
-		Level("M_L2", () => new GameObject("Ambient").AddComponent<Ambient>().m_stopAmbient = true);
+		Host.AddScene("M_L1", () => new GameObject("Ambient").AddComponent<Ambient>());
+		Host.AddScene("M_L2", () => new GameObject("Ambient").AddComponent<Ambient>().m_stopAmbient = true);
 		Host.StartScene("M_L1");
 		Host.Frames(30);
 		AudioSource ambient = Grid.Ambients.AmbientAudioSource;
@@ -80,8 +88,8 @@ public class SoundTests : GameTest
 	public void FadeOutAndMuffleReachMusicAndAmbienceUntilTheNextTrack()
 	{
 		Action build = () => { new GameObject("Music").AddComponent<Music>(); new GameObject("Ambient").AddComponent<Ambient>(); };
-		Level("M_L1", build);
-		Level("M_L2", build);
+		Host.AddScene("M_L1", build);
+		Host.AddScene("M_L2", build);
 		Host.StartScene("M_L1");
 		Host.Frames(60);
 		Grid.m_fadeOutTheMusic = true;
