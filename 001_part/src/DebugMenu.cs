@@ -143,7 +143,7 @@ public class DebugMenu : MonoBehaviour
                 if (pair.m_debugAction == DEBUG_ACTION.DA_GO_HELGARDR)
                 {
                     m_levelData.Save_Level(0);
-                    m_levelData.Save_World(4);
+                    m_levelData.Save_World(3);
                     m_levelData.World_Selector();
                 }
                 if (pair.m_debugAction == DEBUG_ACTION.DA_GO_JOTUNHEIM)

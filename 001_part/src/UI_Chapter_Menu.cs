@@ -254,6 +254,7 @@ public class UI_Chapter_Menu : MonoBehaviour {
 	 		mycursor.GetComponent<Mouse_Pointer>().highlighted = true;
 		}
 		MouseIsOver = true;
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 	
 	public void OnCursorExit() {

@@ -86,6 +86,7 @@ public class UI_Text_ApplySettings : MonoBehaviour {
 
 	public void OnCursorOver()
 	{
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 
 	public void OnCursorExit()

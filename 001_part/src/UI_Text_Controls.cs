@@ -36,6 +36,7 @@ public class UI_Text_Controls : MonoBehaviour {
 
 	public void OnCursorOver()
 	{
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 
 

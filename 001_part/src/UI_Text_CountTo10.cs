@@ -50,6 +50,7 @@ public class UI_Text_CountTo10 : MonoBehaviour {
 
 	public void OnCursorOver()
 	{
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 
 	public void OnCursorExit()

@@ -145,6 +145,7 @@ public class UI_Text_Highlight : MonoBehaviour {
 			SelectionInk.transform.localScale = new Vector3(GetComponent<BoxCollider>().size.x / scaleAmtX, GetComponent<BoxCollider>().size.y / scaleAmtY, SelectionInk.transform.localScale.z);
 			SelectionInk.transform.position = new Vector3(SelectionInk.transform.position.x + GetComponent<BoxCollider>().center.x, SelectionInk.transform.position.y + GetComponent<BoxCollider>().center.y, SelectionInk.transform.position.z + GetComponent<BoxCollider>().center.z);
 		}
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 
 	private void OnCursorDown()

@@ -84,6 +84,7 @@ public class UI_Text_Languages : MonoBehaviour {
 
 	public void OnCursorOver()
 	{
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 
 	private void OnCursorDown()

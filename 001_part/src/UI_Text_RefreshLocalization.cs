@@ -36,6 +36,7 @@ public class UI_Text_RefreshLocalization : MonoBehaviour{
 
 	public void OnCursorOver()
 	{
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 
 	private void OnCursorDown()

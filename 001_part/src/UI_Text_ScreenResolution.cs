@@ -66,6 +66,7 @@ public class UI_Text_ScreenResolution : MonoBehaviour {
 	}
 	
 		public void OnCursorOver(){
+			if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 		}
 
 		private void OnCursorDown(){

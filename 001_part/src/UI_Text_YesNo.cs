@@ -58,6 +58,7 @@ public class UI_Text_YesNo : MonoBehaviour {
 	}
 	
 		public void OnCursorOver(){
+			if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 		}
 	
 		private void OnCursorDown(){

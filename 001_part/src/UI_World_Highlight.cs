@@ -86,6 +86,7 @@ public class UI_World_Highlight : MonoBehaviour {
 			}
 			MouseIsOver = true;
 		}
+		if(MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 	public void OnCursorExit(){
 		if(estadoWorld == Estado.Enabled){

@@ -52,7 +52,7 @@ public class Unlocker : MonoBehaviour {
 		this.m_down = true;
 	}
 	public void OnCursorOver(){
-		
+		if (MasterInput.GetButtonDown("Mouse1")) OnCursorDown();
 	}
 	void OnCursorDown(){
 		this.m_down = true;
