@@ -9,6 +9,7 @@ public class InputTests : GameTest
 	{
 		MasterInput.ForceUseController = false;
 		MasterInput.forceTouchCabability = false;
+		Host.Frame(); // UseController follows
 		base.Dispose();
 	}
 
@@ -28,7 +29,7 @@ public class InputTests : GameTest
 		return Build<InputSample>("InputSample", s => s.m_listenButtons = buttons);
 	}
 
-	static Camera MainCamera()
+	public static Camera MainCamera()
 	{
 		GameObject go = new GameObject("Main Camera");
 		go.tag = "MainCamera";
