@@ -457,10 +457,12 @@ namespace UnityEngine
 			Object mapped;
 			if (o != null && map.TryGetValue(o, out mapped)) return mapped;
 			Array array = value as Array;
-			if (array != null && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+			if (array != null)
 			{
+				// the clone gets its own copy of an array
 				Array copy = (Array)array.Clone();
-				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+				if (typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
 			return value;

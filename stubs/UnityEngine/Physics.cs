@@ -49,7 +49,9 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material;
+		PhysicMaterial m_material;
+		// an instance of the default material until one is set
+		public PhysicMaterial material { get { if (m_material == null) m_material = new PhysicMaterial { name = "Default (Instance)" }; return m_material; } set { m_material = value; } }
 		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
