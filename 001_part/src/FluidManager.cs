@@ -300,7 +300,7 @@ public class FluidManager : MonoBehaviour {
 		p.Damping			= fe.m_particleDamping;
 		p.m_viscosity		= fe.m_viscosity;
 		p.m_bounciness		= fe.m_bouciness;
-		p.m_friction		= fe.m_bouciness;
+		p.m_friction		= fe.m_friction;
 		p.m_collisionForce	= fe.m_collisionForce;
 
 		Vector2 gravity = m_gravity * p.m_mass;
