@@ -3,6 +3,8 @@ using Xunit;
 
 public class LanguageTests : GameTest
 {
+	static readonly string[] Languages = { "english", "french", "italian", "german", "spanish", "Portuguese", "brasil", "Russian" };
+
 	public LanguageTests()
 	{
 		SaveGame.DeleteAll();
@@ -35,6 +37,76 @@ public class LanguageTests : GameTest
 		Host.Frame();
 		Host.SetMouseButton(button, false);
 		Host.Frame();
+	}
+
+	// the language screen: camera, selection ink, the menu with its fader and one highlighted entry per language
+	static void BuildLanguage()
+	{
+		MainCamera();
+		new GameObject("INK").AddComponent<MeshRenderer>();
+		GameObject menu = new GameObject("LanguageMenu");
+		UI_Language_Menu languageMenu = menu.AddComponent<UI_Language_Menu>();
+		menu.AddComponent<UI_Fader>();
+		languageMenu.m_languageGroup = new UI_Language_Menu.LanguageTuple[Languages.Length];
+		for (int i = 0; i < Languages.Length; i++)
+		{
+			GameObject entry = new GameObject(Languages[i]);
+			entry.transform.position = new Vector3(0f, 2f * i, 0f);
+			entry.AddComponent<MeshRenderer>();
+			entry.AddComponent<BoxCollider>();
+			entry.AddComponent<UI_Text_Highlight>();
+			languageMenu.m_languageGroup[i] = new UI_Language_Menu.LanguageTuple { m_languageName = Languages[i], m_languageTransform = entry.transform };
+		}
+	}
+
+	[Theory]
+	[InlineData(-1, "Menu")]
+	[InlineData(5, "Midgard")]
+	public void LanguageScreenSavesTheClickedLanguageThenIsSkipped(int queuedLevel, string next)
+	{
+		Host.AddScene("Language", BuildLanguage);
+		LevelData.QueuedLevel = queuedLevel;
+		Host.StartScene("Language");
+		Host.Frames(60);
+		Click(GameObject.Find("german"), 0);
+		Assert.False(GameObject.Find("french").collider.enabled);
+		Assert.Equal("Language", Application.loadedLevelName);
+		Host.Frames(70);
+		Assert.Equal(next, Application.loadedLevelName);
+		Assert.Equal("german", SaveGame.GetString("Language", ""));
+		Assert.Equal("german", LanguageManager.CurrentLanguage);
+		Assert.Equal(-1, LevelData.QueuedLevel);
+
+		Application.LoadLevel("Language");
+		Host.Frames(2);
+		Assert.Equal(new[] { "Language", "Menu" }, Host.LoadedScenes.GetRange(Host.LoadedScenes.Count - 2, 2));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LanguageSwitchStepsBothWaysSavesAndRefreshesTheTexts()
+	{
+		MainCamera();
+		GameObject yes = Localized("yes");
+		GameObject button = new GameObject("Languages");
+		button.AddComponent<TextMesh>();
+		button.AddComponent<BoxCollider>();
+		button.AddComponent<UI_Text_Languages>().languageName = Languages;
+		Host.Frame();
+		Assert.Equal("English", Text(button));
+		Assert.Equal("Yes", Text(yes));
+
+		Click(button, 0);
+		Assert.Equal("french", SaveGame.GetString("Language", ""));
+		Assert.Equal("Français", Text(button));
+		Assert.Equal("Oui", Text(yes));
+
+		Click(button, 1);
+		Click(button, 1);
+		Assert.Equal("Russian", LanguageManager.CurrentLanguage);
+		Assert.Equal("русский", Text(button));
+		Assert.Equal("Да", Text(yes));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -78,6 +150,28 @@ public class LanguageTests : GameTest
 		Assert.Equal("no", yesNo.GetPreferenceValue());
 		Assert.Equal("No", Text(option));
 		Assert.False(yesNo.YesIsTrue);
+	}
+
+	[Theory]
+	[InlineData("", false, "Language")]
+	[InlineData("french", false, "PoemINTRO")]
+	[InlineData("french", true, "Menu")]
+	public void MessageGoesToLanguageUntilOneIsChosen(string saved, bool customLevel, string next)
+	{
+		SaveGame.SetString("Language", saved);
+		Host.StartScene("Splash");
+		GameObject screen = new GameObject("Message");
+		screen.AddComponent<UI_Fader>();
+		UI_Message message = screen.AddComponent<UI_Message>();
+		message.fadeOutDuration = 1f;
+		message.CustomLevel = customLevel;
+		message.CustomLevelName = "Menu";
+		Host.Frames(90);
+		Assert.Equal("Splash", Application.loadedLevelName);
+		Host.SetKey("space", true);
+		Host.Frames(70);
+		Assert.Equal(next, Application.loadedLevelName);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
