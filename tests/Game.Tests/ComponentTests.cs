@@ -253,4 +253,48 @@ public class ComponentTests : GameTest
 		Assert.Equal(spawn.position, drop.transform.position);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void FluidRenderingBuildsItsQuadsCameraAndCounter()
+	{
+		Camera cam = InputTests.MainCamera();
+		Metaballs ball = new GameObject("Metaball").AddComponent<Metaballs>();
+		ball.m_width = 2f;
+		ball.m_height = 1f;
+		Material material = new Material();
+		material.mainTexture = new RenderTexture();
+		FluidRenderer fluid = new GameObject("FluidRenderer").AddComponent<FluidRenderer>();
+		fluid.m_renderMaterial = material;
+		new GameObject("FluidManager").AddComponent<FluidManager>();
+		TextMesh fpsText = new GameObject("FPS").AddComponent<TextMesh>();
+		FPSCounter fps = fpsText.gameObject.AddComponent<FPSCounter>();
+		fps.updateInterval = 0.1f;
+		Host.Frame();
+		Mesh quad = ball.GetComponent<MeshFilter>().sharedMesh;
+		Assert.Equal(new Vector3(2f, -1f, 0f), quad.vertices[0]);
+		Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, quad.triangles);
+
+		Camera fluidCam = GameObject.Find("FluidCamera").camera;
+		Assert.True(fluidCam.transform.parent == cam.transform && fluid.transform.parent == cam.transform);
+		Assert.True(fluidCam.targetTexture == material.mainTexture && fluid.renderer.sharedMaterial == material);
+		Assert.Equal(-1f, fluidCam.depth);
+		Near(new Vector3(0f, 0f, -10f + cam.nearClipPlane), fluid.transform.position);
+		Near(new Vector3(5f * 16f / 9f, -5f, 0.01f), fluid.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
+		cam.orthographicSize = 6f;
+		Screen.SetResolution(1024, 768, false);
+		Host.Frame();
+		Assert.Equal(6f, fluidCam.orthographicSize);
+		Near(new Vector3(8f, -6f, 0.01f), fluid.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
+
+		for (int i = 0; i < 4; i++)
+		{
+			Host.Frame(0.02f);
+			Host.Frame(0.04f);
+		}
+		Assert.Equal(37.5f, fps.GetFPS(), 1);
+		Assert.Contains(" fps\n", fpsText.text);
+		Assert.EndsWith("Particle Count: 0", fpsText.text);
+		Assert.False(fps.HasFPS());
+		Assert.Empty(Host.Errors);
+	}
 }
