@@ -255,6 +255,36 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
+	public void TileSideShowsTheTextAndEasesTheJotunTree()
+	{
+		Mouse_Rotation tile = new GameObject("Tile_1").AddComponent<Mouse_Rotation>();
+		tile.enabled = false;
+		GameObject text = new GameObject("Text");
+		text.transform.parent = tile.transform;
+		text.AddComponent<MeshRenderer>();
+		text.AddComponent<Trigger_TextAppear>().sideThatEnables = 2;
+		HingeJoint hinge = new GameObject("Tree").AddComponent<HingeJoint>();
+		hinge.limits = new JointLimits { min = -10f, max = 60f };
+		Jotun_TreeFix fix = hinge.gameObject.AddComponent<Jotun_TreeFix>();
+		fix.ParentTile = tile.gameObject;
+		fix.Side = 2;
+		Host.Frame();
+		Assert.False(text.renderer.enabled);
+		tile.TileSide = 2;
+		Host.Frame(1f);
+		Assert.True(text.renderer.enabled);
+		Assert.Equal(35f, hinge.limits.max, 3);
+		Host.Frame(2f);
+		Host.Frame(1f);
+		Assert.Equal(-15f, hinge.limits.max, 3);
+		tile.TileSide = 3;
+		Host.Frame();
+		Assert.Equal(60f, hinge.limits.max);
+		Assert.Equal(-10f, hinge.limits.min);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void FluidRenderingBuildsItsQuadsCameraAndCounter()
 	{
 		Camera cam = InputTests.MainCamera();
