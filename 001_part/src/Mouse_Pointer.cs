@@ -265,7 +265,7 @@ public class Mouse_Pointer : MonoBehaviour
 				float Move_Z = 0.0f;
 				float Move_X = 0.0f;
 				
-				if(AppVersion.BUILD_MODE == AppVersion.DEBUG_MODE.NONE)
+				if(AppVersion.BUILD_MODE >= AppVersion.DEBUG_MODE.NONE)
 				{
 					// trying out if this hack make it better
 					if(MasterInput.GetButtonDown("Left"))

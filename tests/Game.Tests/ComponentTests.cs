@@ -255,6 +255,32 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
+	public void CrowsFlyToThePlayerOrAway()
+	{
+		Crow_NPC hugin = null;
+		LevelScene.Load(() => { hugin = GameObject.Find("Hugin").GetComponent<Crow_NPC>(); });
+		Vector3 girl = LevelScene.Girl.transform.position;
+		Assert.Equal(-200f * LevelScene.Scale, hugin.transform.position.x, 3);
+		hugin.estadoCorvo = Crow_NPC.Estado.Travel;
+		Host.Frames(60);
+		Assert.Equal(Crow_NPC.Estado.Idle, hugin.estadoCorvo);
+		Vector3 crow = hugin.transform.position;
+		Assert.True(Vector3.Distance(new Vector3(girl.x, girl.y, crow.z), crow) <= 20f * LevelScene.Scale);
+		hugin.estadoCorvo = Crow_NPC.Estado.Travel;
+		hugin.SendMessage("OnTriggerEnter", LevelScene.Girl.collider);
+		Assert.Equal(Crow_NPC.Estado.Idle, hugin.estadoCorvo);
+
+		Crow_Munin munin = new GameObject("Munin").AddComponent<Crow_Munin>();
+		Assert.Equal(180f, munin.transform.eulerAngles.y, 3);
+		munin.estadoCorvo = Crow_Munin.Estado.Travel;
+		Host.Frame(0.1f);
+		Assert.True(munin.transform.position.x > 5f);
+		Assert.Equal(-10f, munin.transform.position.z);
+		Assert.Equal(0f, munin.transform.eulerAngles.y, 3);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void TileSideShowsTheTextAndEasesTheJotunTree()
 	{
 		Mouse_Rotation tile = new GameObject("Tile_1").AddComponent<Mouse_Rotation>();

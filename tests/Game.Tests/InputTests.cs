@@ -162,4 +162,35 @@ public class InputTests : GameTest
 		Assert.Equal(1, pad.transform.childCount);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void ControllerCursorMovesInsideTheScreenHighlightsATileAndMouse1TurnsIt()
+	{
+		Mouse_Pointer pointer = null;
+		LevelScene.Load(() => {
+			pointer = Build<Mouse_Pointer>("MouseCursor", p => p.gameObject.AddComponent<Animator>());
+			pointer.tag = "MouseCursor";
+		});
+		Mouse_Rotation tile = LevelScene.Tile(2).GetComponent<Mouse_Rotation>();
+		MasterInput.ForceUseController = true;
+		pointer.transform.position = new Vector3(20f, 2f, -20f);
+		Host.Frames(2);
+		float right = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x;
+		Assert.Equal(right, pointer.transform.position.x, 3);
+		Host.SetButton("Left", true);
+		Host.Frame();
+		Host.SetButton("Left", false);
+		Assert.True(pointer.transform.position.x < right - 2f);
+		Assert.True(tile.controllerDisableThis);
+
+		pointer.transform.position = new Vector3(0f, 2f, -20f);
+		Host.Frames(3);
+		Assert.True(tile.renderer.enabled && pointer.highlighted);
+		Host.SetButton("Mouse1", true);
+		Host.Frame();
+		Host.SetButton("Mouse1", false);
+		Host.Frames(30);
+		Assert.Equal(2, tile.TileSide);
+		Assert.Empty(Host.Errors);
+	}
 }
