@@ -16,6 +16,9 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dataDir);
 		AppVersion.BUILD_MODE = AppVersion.DEBUG_MODE.MASTER_MODE;
 		Host.Reset();
+		SaveGame.DeleteAll();
+		SaveGame.SetSavegameDelegate(null);
+		LanguageManager.CurrentLanguage = null;
 		Program.RegisterScenes();
 	}
 
