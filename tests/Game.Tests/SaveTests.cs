@@ -28,15 +28,14 @@ public class SaveTests : GameTest
 		SteamUnity.Init();
 	}
 
-	// quits, forgets the world and memory, and starts again from scene 0 with the same data folder
-	void Restart()
+	// quits, forgets the world and memory, and starts again with the same data folder
+	static void Restart()
 	{
 		Host.Quit();
 		Host.Reset();
 		SaveGame.DeleteAll();
 		Program.RegisterScenes();
-		Host.StartScene("__preEverythingScene");
-		Host.Frame();
+		Boot();
 	}
 
 	static LevelData NewLevelData()
