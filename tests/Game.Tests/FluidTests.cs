@@ -39,10 +39,7 @@ public class FluidTests : GameTest
 	// a box that the fluid's trigger touches, solid to the fluid
 	GameObject Solid(Transform parent, Vector3 at, Vector3 size)
 	{
-		GameObject go = new GameObject("Solid");
-		go.transform.position = at;
-		go.transform.parent = parent;
-		go.AddComponent<BoxCollider>().size = size;
+		GameObject go = LevelScene.Box("Solid", "Untagged", parent, at, size, false);
 		m_manager.SendMessage("OnTriggerEnter", go.collider);
 		return go;
 	}
@@ -172,5 +169,72 @@ public class FluidTests : GameTest
 		m_manager.AddInteractionForces(at, FluidManager.InteractiveForceType.IMPULSE_IFT, 0.5f, 2f);
 		Assert.All(near, p => Assert.True(p.m_force.magnitude > 0f && Mathf.Abs(p.m_force.x) <= 1f && Mathf.Abs(p.m_force.y) <= 1f));
 		Assert.All(far, p => Assert.Equal(Vector2.zero, p.m_force));
+	}
+
+	// water poured on the girl, who stands on the floor of Tile_5, made a basin
+	void Pour()
+	{
+		Emitter(LevelScene.Girl.transform.position + new Vector3(0f, 1.5f, 0f), 100).m_frequency = 50;
+		Basin(GameObject.Find("Floor"));
+		m_manager.SendMessage("OnTriggerEnter", LevelScene.Girl.collider);
+	}
+
+	[Fact]
+	public void LavaKillsTheGirl()
+	{
+		LevelScene.Load(() => {
+			Pour();
+			LevelScene.Girl.AddComponent<Player_FluidDestructor>().KillType = Player_Movement.KillTypes.Fire;
+		});
+		Host.Frames(20);
+
+		Assert.Equal(Player_Movement.PlayerState.Death, LevelScene.Player.estadoPlayer);
+		Assert.NotNull(LevelScene.Girl.transform.Find("DeathByFire(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void WaterAroundTheGirlMakesHerSwim()
+	{
+		LevelScene.Load(Pour);
+		Assert.Equal(Player_Movement.PlayerState.Normal, LevelScene.Player.estadoPlayer);
+		Host.Frames(300);
+
+		Assert.Equal(Player_Movement.PlayerState.Swimming, LevelScene.Player.estadoPlayer);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LiquidTileTurnsOnClickPausingTheFluidAndCarryingItsParticles()
+	{
+		Vector3 center = LevelScene.TileCenter(4);
+		LevelScene.Load(() => {
+			Transform tile = LevelScene.Tile(4);
+			Object.DestroyImmediate(tile.GetComponent<Mouse_Rotation>());
+			tile.localRotation = Quaternion.identity;
+			tile.gameObject.AddComponent<Mouse_RotationLiquid>();
+			Emitter(center + Vector3.up, 30).m_frequency = 50;
+			Basin(LevelScene.Box("Floor", "Untagged", tile, center + new Vector3(0f, -1.47f, 0f), new Vector3(3f, 1f, 1f), false));
+		});
+		Mouse_RotationLiquid liquid = LevelScene.Tile(4).GetComponent<Mouse_RotationLiquid>();
+		Host.Frames(200);
+		Dictionary<FluidParticle, Vector2> before = Particles().Where(p => LevelScene.Tile(4).collider.bounds.Contains(p.GameObject.transform.position)).ToDictionary(p => p, p => p.m_position);
+
+		Host.MousePosition = Camera.main.WorldToScreenPoint(center);
+		Host.SetMouseButton(0, true);
+		Host.Frames(2);
+		Host.SetMouseButton(0, false);
+		Assert.True(liquid.TileIsRotating && !m_manager.EnableSimulation);
+		while (liquid.TileIsRotating) Host.Frame();
+
+		Assert.Equal(270f, liquid.transform.eulerAngles.z, 1);
+		Assert.True(m_manager.EnableSimulation);
+		Assert.True(before.Count > 20);
+		foreach (KeyValuePair<FluidParticle, Vector2> p in before)
+		{
+			Vector2 turned = (Vector2)center + new Vector2(p.Value.y - center.y, center.x - p.Value.x);
+			Assert.True((p.Key.m_position - turned).magnitude < 0.2f);
+		}
+		Assert.Empty(Host.Errors);
 	}
 }
