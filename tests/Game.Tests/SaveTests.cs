@@ -10,16 +10,8 @@ public class SaveTests : GameTest
 {
 	public SaveTests()
 	{
-		// a new program: nothing in memory yet, only what the data folder holds
-		SaveGame.DeleteAll();
+		// a new program: the Steam client holds nothing in memory yet
 		SteamAPI.Shutdown();
-	}
-
-	public override void Dispose()
-	{
-		SaveGame.DeleteAll();
-		SteamAPI.Shutdown();
-		base.Dispose();
 	}
 
 	// the start as Loader makes it
