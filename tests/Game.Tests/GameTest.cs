@@ -10,6 +10,14 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string m_dataDir;
 
+	// a program starts from scene 0, whose sound files Grid's static constructor looks for once per process
+	static GameTest()
+	{
+		Program.BuildHoldAll();
+		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Grid).TypeHandle);
+		Host.Reset();
+	}
+
 	protected GameTest()
 	{
 		m_dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
