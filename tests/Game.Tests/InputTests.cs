@@ -81,17 +81,17 @@ public class InputTests : GameTest
 		Assert.True(MasterInput.HasTouchCapabilities());
 	}
 
-	static KeyInput NewKeyInput()
+	// scene 0 as the example builds it, then the splash
+	static void Start()
 	{
-		return Build<KeyInput>("KeyInput", k => k.m_keyButtonList = new[] {
-			new KeyInput.KeyButton { m_action = "Jump", m_key = "space" },
-			new KeyInput.KeyButton { m_action = "Right", m_key = "d", m_continuousInput = true } });
+		Host.StartScene("__preEverythingScene");
+		Host.Frame();
 	}
 
 	[Fact]
 	public void RemappedKeyDrivesItsButtonAndTheKeymapComesBackOnTheNextStart()
 	{
-		NewKeyInput();
+		Start();
 		InputSample sample = Listen("Jump", "Right");
 		UI_Text_Controls control = Build<UI_Text_Controls>("Jump_Key", c => { c.gameObject.AddComponent<TextMesh>(); c.m_action = "Jump"; });
 		Host.Frame();
@@ -111,9 +111,9 @@ public class InputTests : GameTest
 		Host.Quit();
 		Host.Reset();
 		SaveGame.DeleteAll();
-		KeyInput keys = NewKeyInput();
-		Host.Frame();
-		Assert.Equal("x", keys.GetKey("Jump"));
+		Program.RegisterScenes();
+		Start();
+		Assert.Equal("x", KeyInput.Instance.GetKey("Jump"));
 		Assert.Empty(Host.Errors);
 	}
 
