@@ -264,7 +264,7 @@ namespace UnityEngine
 				Call(mb, "OnDestroy", null, false);
 			}
 			c.m_destroyed = true;
-			s_coroutines.RemoveAll(co => co.m_owner == c);
+			foreach (Coroutine co in s_coroutines) if (co.m_owner == c) co.m_done = true;
 			s_invokes.RemoveAll(i => i.owner == c);
 		}
 
@@ -328,24 +328,22 @@ namespace UnityEngine
 		}
 		internal static void StopCoroutines(MonoBehaviour owner, string name)
 		{
-			foreach (Coroutine co in s_coroutines.FindAll(c => c.m_owner == owner && (name == null || c.m_name == name)))
-			{
-				co.m_done = true;
-				s_coroutines.Remove(co);
-			}
+			foreach (Coroutine co in s_coroutines)
+				if (co.m_owner == owner && (name == null || co.m_name == name)) co.m_done = true;
 		}
 		static void RunCoroutines()
 		{
 			foreach (Coroutine co in s_coroutines.ToArray())
 			{
-				if (co.m_done || !s_coroutines.Contains(co)) continue;
-				if (!Alive(co.m_owner)) { co.m_done = true; s_coroutines.Remove(co); continue; }
+				if (co.m_done) continue;
+				if (!Alive(co.m_owner)) { co.m_done = true; continue; }
 				object wait = co.m_wait;
 				if (wait is WaitForSeconds && Time.s_time < ((WaitForSeconds)wait).m_until) continue;
 				if (wait is AsyncOperation && !((AsyncOperation)wait).isDone) continue;
 				if (wait is Coroutine && !((Coroutine)wait).m_done) continue;
 				Step(co);
 			}
+			s_coroutines.RemoveAll(co => co.m_done);
 		}
 		static void Step(Coroutine co)
 		{
@@ -363,7 +361,6 @@ namespace UnityEngine
 			if (!more)
 			{
 				co.m_done = true;
-				s_coroutines.Remove(co);
 				return;
 			}
 			co.m_wait = co.m_routine.Current;

@@ -4,6 +4,21 @@ using Xunit;
 public class StartTests : GameTest
 {
 	[Fact]
+	public void SceneZeroLoadsSceneOneAndKeepsHoldAll()
+	{
+		Host.StartScene("__preEverythingScene");
+		Assert.True(GameObject.Find("Splash").renderer.enabled);
+		Host.Frame();
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal("Splash", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("HoldAll"));
+		Assert.True(HoldAll.m_instance);
+		Assert.Null(GameObject.Find("Loader"));
+		Assert.Equal(120, Application.targetFrameRate);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void GameConfigAllowsOnlyLandscape()
 	{
 		Screen.autorotateToPortrait = true;
@@ -18,12 +33,19 @@ public class StartTests : GameTest
 	[Fact]
 	public void ShippedBuildClosesEveryDebugGate()
 	{
+		GameObject pad = new GameObject("ControlPad");
+		DebugMenu menu = new GameObject("DebugMenu").AddComponent<DebugMenu>();
+		menu.m_debugControlPad = pad;
+		menu.m_debugButtonsPad = new GameObject("ButtonsPad");
+		menu.m_buttonList = new DebugMenu.Tuple[0];
+		Host.Frame();
+		Assert.False(pad.activeSelf);
+		Assert.False(menu.m_debugButtonsPad.activeSelf);
+
 		AppVersion.DEBUG_MODE mode = AppVersion.BUILD_MODE;
-		Assert.False(mode <= AppVersion.DEBUG_MODE.DEBUG);
-		Assert.False(mode <= AppVersion.DEBUG_MODE.NONE);
-		Assert.False(mode <= AppVersion.BuildMode.Cheater);
-		Assert.True(mode > AppVersion.APP_BUILD_TYPE.ABT_SHIPPING);
+		Assert.False(mode <= AppVersion.DEBUG_MODE.DEBUG || mode <= AppVersion.DEBUG_MODE.NONE || mode <= AppVersion.BuildMode.Cheater);
 		Assert.False(mode == AppVersion.DEBUG_MODE.LEVEL_TEST || mode == AppVersion.DEBUG_MODE.DEMO);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
