@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -22,17 +21,6 @@ public class FrontEndTests : GameTest
 		SteamUnity.Init();
 		NewGrid();
 		Host.StartScene(scene);
-	}
-
-	// Grid finds this world's sound files, as a new program's would: the runtime runs a static constructor once
-	static void NewGrid()
-	{
-		foreach (FieldInfo f in typeof(Grid).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
-		DynamicMethod init = new DynamicMethod("InitGrid", null, Type.EmptyTypes, typeof(Grid).Module, true);
-		ILGenerator il = init.GetILGenerator();
-		il.Emit(OpCodes.Call, typeof(Grid).TypeInitializer);
-		il.Emit(OpCodes.Ret);
-		init.Invoke(null, null);
 	}
 
 	static void Until(Func<bool> done, float step = 1f / 60f)

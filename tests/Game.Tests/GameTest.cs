@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +29,19 @@ public abstract class GameTest : IDisposable
 		SaveGame.DeleteAll();
 		SaveGame.SetSavegameDelegate(null);
 		LanguageManager.CurrentLanguage = null;
+		UnityEngine.Random.InitState(0);
 		Program.RegisterScenes();
+	}
+
+	// Grid finds this world's sound files, as a new program's would: the runtime runs a static constructor once
+	protected static void NewGrid()
+	{
+		foreach (FieldInfo f in typeof(Grid).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
+		DynamicMethod init = new DynamicMethod("InitGrid", null, Type.EmptyTypes, typeof(Grid).Module, true);
+		ILGenerator il = init.GetILGenerator();
+		il.Emit(OpCodes.Call, typeof(Grid).TypeInitializer);
+		il.Emit(OpCodes.Ret);
+		init.Invoke(null, null);
 	}
 
 	public virtual void Dispose()

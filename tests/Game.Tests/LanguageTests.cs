@@ -3,7 +3,6 @@ using Xunit;
 
 public class LanguageTests : GameTest
 {
-	static readonly string[] Languages = { "english", "french", "italian", "german", "spanish", "Portuguese", "brasil", "Russian" };
 
 	public LanguageTests()
 	{
@@ -40,31 +39,11 @@ public class LanguageTests : GameTest
 	}
 
 	// the language screen: camera, selection ink, the menu with its fader and one highlighted entry per language
-	static void BuildLanguage()
-	{
-		MainCamera();
-		new GameObject("INK").AddComponent<MeshRenderer>();
-		GameObject menu = new GameObject("LanguageMenu");
-		UI_Language_Menu languageMenu = menu.AddComponent<UI_Language_Menu>();
-		menu.AddComponent<UI_Fader>();
-		languageMenu.m_languageGroup = new UI_Language_Menu.LanguageTuple[Languages.Length];
-		for (int i = 0; i < Languages.Length; i++)
-		{
-			GameObject entry = new GameObject(Languages[i]);
-			entry.transform.position = new Vector3(0f, 2f * i, 0f);
-			entry.AddComponent<MeshRenderer>();
-			entry.AddComponent<BoxCollider>();
-			entry.AddComponent<UI_Text_Highlight>();
-			languageMenu.m_languageGroup[i] = new UI_Language_Menu.LanguageTuple { m_languageName = Languages[i], m_languageTransform = entry.transform };
-		}
-	}
-
 	[Theory]
 	[InlineData(-1, "Menu")]
 	[InlineData(5, "Midgard")]
 	public void LanguageScreenSavesTheClickedLanguageThenIsSkipped(int queuedLevel, string next)
 	{
-		Host.AddScene("Language", BuildLanguage);
 		LevelData.QueuedLevel = queuedLevel;
 		Host.StartScene("Language");
 		Host.Frames(60);
@@ -91,7 +70,7 @@ public class LanguageTests : GameTest
 		GameObject button = new GameObject("Languages");
 		button.AddComponent<TextMesh>();
 		button.AddComponent<BoxCollider>();
-		button.AddComponent<UI_Text_Languages>().languageName = Languages;
+		button.AddComponent<UI_Text_Languages>().languageName = Program.Languages;
 		Host.Frame();
 		Assert.Equal("English", Text(button));
 		Assert.Equal("Yes", Text(yes));

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -29,17 +27,6 @@ public class SoundTests : GameTest
 		Program.BuildHoldAll();
 		SteamUnity.Init();
 		NewGrid();
-	}
-
-	// the runtime runs a static constructor once per process: clear Grid's statics and call it again
-	static void NewGrid()
-	{
-		foreach (FieldInfo f in typeof(Grid).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(null, null);
-		DynamicMethod init = new DynamicMethod("InitGrid", null, Type.EmptyTypes, typeof(Grid).Module, true);
-		ILGenerator il = init.GetILGenerator();
-		il.Emit(OpCodes.Call, typeof(Grid).TypeInitializer);
-		il.Emit(OpCodes.Ret);
-		init.Invoke(null, null);
 	}
 
 	static AudioSource Playing(string clipName)
