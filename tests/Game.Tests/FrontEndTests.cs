@@ -34,15 +34,6 @@ public class FrontEndTests : GameTest
 		Until(() => Application.loadedLevelName == scene);
 	}
 
-	static void Click(GameObject go)
-	{
-		Host.MousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
-		Host.SetMouseButton(0, true);
-		Host.Frame();
-		Host.SetMouseButton(0, false);
-		Host.Frame();
-	}
-
 	static void Key(string key)
 	{
 		Host.SetKey(key, true);

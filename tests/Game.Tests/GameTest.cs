@@ -44,6 +44,16 @@ public abstract class GameTest : IDisposable
 		init.Invoke(null, null);
 	}
 
+	// a press and a release of a mouse button over the object, as the player clicks it
+	protected static void Click(GameObject go, int button = 0)
+	{
+		Host.MousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+		Host.SetMouseButton(button, true);
+		Host.Frame();
+		Host.SetMouseButton(button, false);
+		Host.Frame();
+	}
+
 	public virtual void Dispose()
 	{
 		Host.Reset();

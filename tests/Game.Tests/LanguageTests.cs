@@ -28,16 +28,6 @@ public class LanguageTests : GameTest
 
 	static string Text(GameObject go) { return go.GetComponent<TextMesh>().text; }
 
-	// a press and a release of a mouse button over the object
-	static void Click(GameObject go, int button)
-	{
-		Host.MousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
-		Host.SetMouseButton(button, true);
-		Host.Frame();
-		Host.SetMouseButton(button, false);
-		Host.Frame();
-	}
-
 	// the language screen: camera, selection ink, the menu with its fader and one highlighted entry per language
 	[Theory]
 	[InlineData(-1, "Menu")]

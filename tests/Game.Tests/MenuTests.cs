@@ -33,13 +33,11 @@ public class MenuTests : GameTest
 		Host.Frame();
 	}
 
-	static void Click(GameObject go)
+	// the cursor comes over the object a frame before the click
+	static new void Click(GameObject go)
 	{
 		Point(go.transform.position);
-		Host.SetMouseButton(0, true);
-		Host.Frame();
-		Host.SetMouseButton(0, false);
-		Host.Frame();
+		GameTest.Click(go);
 	}
 
 	static void Press(string button)

@@ -113,9 +113,9 @@ public class SoundTests : GameTest
 		Assert.All(counters, c => Assert.Equal("10", c.GetComponent<TextMesh>().text));
 
 		// left click raises, right click lowers, both wrap
-		foreach (int button in new[] { 0, 1, 1 }) Click(counters[0], button);
-		Click(counters[1], 0);
-		foreach (int button in new[] { 0, 0, 0 }) Click(counters[2], button);
+		foreach (int button in new[] { 0, 1, 1 }) Click(counters[0].gameObject, button);
+		Click(counters[1].gameObject, 0);
+		foreach (int button in new[] { 0, 0, 0 }) Click(counters[2].gameObject, button);
 		Assert.Equal(new[] { 9, 0, 2 }, counters.Select(c => c.counter));
 		Assert.Equal(0.9f, Grid.Musics.MusicAudioSource.volume, 4);
 		Assert.Equal(0.2f, SaveGame.GetFloat("Ambient Volume", 1f), 4);
@@ -126,15 +126,6 @@ public class SoundTests : GameTest
 		Program.RegisterScenes();
 		StartSound();
 		Assert.Equal(new[] { 0.9f, 0f, 0.2f }, new[] { Grid.MusicVolume, Grid.SFXVolume, Grid.AmbientVolume }.Select(v => (float)Math.Round(v, 4)));
-	}
-
-	static void Click(UI_Text_CountTo10 counter, int button)
-	{
-		Host.MousePosition = Camera.main.WorldToScreenPoint(counter.transform.position);
-		Host.SetMouseButton(button, true);
-		Host.Frame();
-		Host.SetMouseButton(button, false);
-		Host.Frame();
 	}
 
 	[Fact]
