@@ -84,7 +84,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_owner;
 		internal System.Collections.IEnumerator m_routine;
-		internal string m_name;
 		internal object m_wait;
 		internal bool m_done;
 	}

@@ -12,8 +12,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool playOnAwake = true;
-		public bool mute;
 		float m_startTime = -1f;
 
 		public bool isPlaying
@@ -27,8 +25,6 @@ namespace UnityEngine
 		}
 		public void Play() { m_startTime = Time.time; }
 		public void Stop() { m_startTime = -1f; }
-		public void PlayOneShot(AudioClip oneShot) { }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 	}
 
 	public class AudioListener : Behaviour { }
@@ -60,7 +56,6 @@ namespace UnityEngine
 		public int GetInteger(string name) { object v; return m_parameters.TryGetValue(name, out v) ? (int)v : 0; }
 		public void SetFloat(string name, float value) { m_parameters[name] = value; }
 		public float GetFloat(string name) { object v; return m_parameters.TryGetValue(name, out v) ? (float)v : 0f; }
-		public void SetTrigger(string name) { m_parameters[name] = true; }
 		public void Play(string stateName) { m_currentState = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { m_name = m_currentState }; }
 	}

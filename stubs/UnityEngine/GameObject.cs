@@ -52,8 +52,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) Host.ActivityChanged(this, !was);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -86,11 +84,6 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (c is T && !c.m_destroyed) list.Add((T)(object)c);
 			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : null;
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component

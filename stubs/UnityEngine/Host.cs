@@ -9,7 +9,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		class PendingDestroy { public Object obj; public float time; }
-		class PendingInvoke { public MonoBehaviour owner; public string method; public float time; public float repeat; }
+		class PendingInvoke { public MonoBehaviour owner; public string method; public float time; }
 
 		static List<GameObject> s_objects = new List<GameObject>();
 		static List<PendingDestroy> s_destroys = new List<PendingDestroy>();
@@ -178,7 +178,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(c.GetType(), name);
 			if (m == null) return false;
 			object result = Run(c, m, arg);
-			if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result, name);
+			if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result);
 			return true;
 		}
 
@@ -297,39 +297,26 @@ namespace UnityEngine
 			StartScene(name);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			s_invokes.Add(new PendingInvoke { owner = owner, method = method, time = Time.s_time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			s_invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(i => i.owner == owner && i.method == method);
+			s_invokes.Add(new PendingInvoke { owner = owner, method = method, time = Time.s_time + time });
 		}
 		static void RunInvokes()
 		{
 			foreach (PendingInvoke i in s_invokes.ToArray())
 			{
 				if (i.time > Time.s_time || !s_invokes.Contains(i)) continue;
-				if (i.repeat > 0f) i.time += i.repeat; else s_invokes.Remove(i);
+				s_invokes.Remove(i);
 				if (Alive(i.owner)) Call(i.owner, i.method, null, false);
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { m_owner = owner, m_routine = routine, m_name = name };
+			Coroutine co = new Coroutine { m_owner = owner, m_routine = routine };
 			s_coroutines.Add(co);
 			Step(co);
 			return co;
-		}
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine co in s_coroutines)
-				if (co.m_owner == owner && (name == null || co.m_name == name)) co.m_done = true;
 		}
 		static void RunCoroutines()
 		{
@@ -443,7 +430,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (t == typeof(MonoBehaviour) && f.Name != "useGUILayout") continue;
+					if (t == typeof(MonoBehaviour)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}

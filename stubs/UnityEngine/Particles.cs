@@ -17,7 +17,6 @@ namespace UnityEngine
 		public bool emit = true;
 		public float minSize;
 		public float maxSize;
-		public float minEnergy;
 		public float maxEnergy;
 		public float minEmission;
 		public float maxEmission;
@@ -28,14 +27,12 @@ namespace UnityEngine
 		public int m_emitted;
 		public void Emit() { m_emitted++; }
 		public void Emit(int count) { m_emitted += count; }
-		public void ClearParticles() { particles = new Particle[0]; }
 	}
 
 	public class ParticleAnimator : Component
 	{
 		public Vector3 force;
 		public Vector3 rndForce;
-		public bool autodestruct;
 	}
 
 	public class ParticleRenderer : Renderer { }
@@ -45,7 +42,6 @@ namespace UnityEngine
 		public float startSpeed;
 		public float startSize;
 		public float time;
-		public bool enableEmission = true;
 		public bool m_playing;
 		public bool isPlaying { get { return m_playing; } }
 		public void Play() { m_playing = true; }

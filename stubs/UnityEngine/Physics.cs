@@ -40,9 +40,6 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object
 	{
-		public float bounciness;
-		public float dynamicFriction;
-		public float staticFriction;
 	}
 
 	public class Collider : Component
@@ -90,7 +87,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
@@ -102,7 +98,7 @@ namespace UnityEngine
 		{
 			velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
 		}
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void Sleep() { velocity = Vector3.zero; }
 	}
 
 	public struct JointLimits
@@ -114,13 +110,11 @@ namespace UnityEngine
 	public class HingeJoint : Component
 	{
 		public JointLimits limits;
-		public bool useLimits;
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int IgnoreRaycastLayer = 4;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers); }

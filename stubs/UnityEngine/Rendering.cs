@@ -154,11 +154,9 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
 		public Texture targetTexture;
-		public Color backgroundColor;
 
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
