@@ -34,7 +34,7 @@ public class MenuTests : GameTest
 	}
 
 	// the cursor comes over the object a frame before the click
-	static new void Click(GameObject go)
+	static void Click(GameObject go)
 	{
 		Point(go.transform.position);
 		GameTest.Click(go);
