@@ -16,6 +16,27 @@ public class SFXFiles : MonoBehaviour
 	// one audio source per sound name and tag
 	private Dictionary<string, AudioSource> m_audioSources = new Dictionary<string, AudioSource>();
 	
+	// while Grid.m_fadeOutTheSound is set the sounds fade as Music fades the music; once silent they stop
+	void Update ()
+	{
+		if (!Grid.m_fadeOutTheSound)
+			return;
+		
+		bool isSilent = true;
+		foreach (AudioSource audioSource in m_audioSources.Values)
+		{
+			audioSource.volume -= Mathf.Clamp01(Time.deltaTime / Grid.m_fadeDuration);
+			isSilent = isSilent && audioSource.volume <= 0;
+		}
+		
+		if (isSilent)
+		{
+			foreach (AudioSource audioSource in m_audioSources.Values)
+				audioSource.Stop();
+			Grid.m_fadeOutTheSound = false;
+		}
+	}
+	
 	public void PlaySFX(string sfxName, string tag = null, bool isToRestart = false, AudioSource audioSource = null, float volume = 1f)
 	{
 		SFXConfig sfxConfig = GetSFXConfig(sfxName);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Estado = Mover_Platform.Estado;
@@ -366,8 +367,10 @@ public class LevelTests : GameTest
 		Entity_Beam beam = null;
 		Ending ending = null;
 		LevelScene.Load(() => {
+			NewGrid();
 			beam = LevelScene.Beam(false, LevelScene.Tile(2), new Vector3(0.5f, 2.5f, 0f), Vector3.right);
 			ending = LevelScene.Ending();
+			GameObject.Find("Hugin").GetComponent<Crow_NPC>().estadoCorvo = Crow_NPC.Estado.Outro;
 		});
 		Host.Frames(120);
 		Assert.False(beam.Activated || beam.GetComponent<LineRenderer>().enabled);
@@ -380,8 +383,15 @@ public class LevelTests : GameTest
 		UI_Fader fader = Camera.main.GetComponent<UI_Fader>();
 		Assert.True(fader.isFading && fader.m_TargetScreenOverlayColor == ending.fadeTo);
 		Assert.Equal(Crow_Munin.Estado.Travel, GameObject.Find("Munin(Clone)").GetComponent<Crow_Munin>().estadoCorvo);
+		// the sounds fade with the screen (two thirds of a second into five), stop once silent and play again after it
+		AudioSource[] sounds = Grid.SFX.GetComponents<AudioSource>();
+		Assert.InRange(sounds.Single(s => s.isPlaying && s.clip.name == "Flap_loop").volume, 0.85f, 0.88f);
 		for (int i = 0; i < 400 && Application.loadedLevelName == LevelScene.Name; i++) Host.Frame();
 		Assert.Equal("PoemOUTRO", Application.loadedLevelName);
+		Assert.DoesNotContain(sounds, s => s.isPlaying && s.volume <= 0f);
+		Grid.SFX.PlaySFX("PoemScreens_Click1");
+		Host.Frame();
+		Assert.Equal(1f, Grid.SFX.GetComponents<AudioSource>().Single(s => s.clip.name == "PoemScreens_Click1").volume);
 		Assert.Equal(1, SaveGame.GetInt("Completed Games", 0));
 		Assert.Empty(Host.Errors);
 	}
