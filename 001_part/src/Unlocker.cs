@@ -22,7 +22,7 @@ public class Unlocker : MonoBehaviour {
 	void Update () {
 		// A release is detected globally, so it stops the timer even when the button is let go off
 		// the object.
-		if(MasterInput.GetMouseButtonUp(0)){
+		if(MasterInput.GetMouseButtonUp(0) || MasterInput.GetButtonUp("Mouse1")){
 			m_down = false;
 		}
 		if (m_down) {

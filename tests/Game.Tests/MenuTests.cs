@@ -500,6 +500,12 @@ public class MenuTests : GameTest
 		Host.SetMouseButton(0, false);
 		Host.Frame();
 		Assert.Equal(AppVersion.DEBUG_MODE.MASTER_MODE, AppVersion.BUILD_MODE);
+		// a tap of the controller's button on it is let go too
+		MasterInput.ForceUseController = true;
+		Choose(balloon.transform.position);
+		Host.Frames(125);
+		Assert.Equal(AppVersion.DEBUG_MODE.MASTER_MODE, AppVersion.BUILD_MODE);
+		MasterInput.ForceUseController = false;
 		Host.SetMouseButton(0, true);
 		Host.Frames(125);
 		Assert.Equal(AppVersion.DEBUG_MODE.Debug, AppVersion.BUILD_MODE);
