@@ -163,6 +163,8 @@ public class UI_Main_Menu : MonoBehaviour
 		}
 		else
 		{
+			SettingsEditKeys.SetActive(true);
+			SettingsShowKeys.SetActive(false);
 			if(SettingsController.activeSelf)
 			{
 				SettingsController.SetActive(false);

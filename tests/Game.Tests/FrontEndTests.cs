@@ -239,6 +239,10 @@ public class FrontEndTests : GameTest
 		Moves(menu.Chapters, 105f, -60f);
 		Moves(menu.BackButton_Load, 0f, 0f);
 		Moves(menu.Settings, 0f, -60f);
+		// without a controller the keys can be edited
+		Assert.True(menu.SettingsEditKeys.activeSelf && !menu.SettingsShowKeys.activeSelf);
+		Click(menu.SettingsEditKeys);
+		Assert.True(menu.SettingsControls.activeSelf);
 		Moves(menu.BackButton_Settings, 0f, 0f);
 		// Quit is hidden on this platform (left so); shown, as a build that offers quitting would
 		menu.QuitGame.SetActive(true);
