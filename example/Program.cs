@@ -145,6 +145,8 @@ public static class Program
 		cursor.AddComponent<Mouse_Pointer>().inGame = false;
 		GameObject page = new GameObject("MENU");
 		UI_Main_Menu menu = camera.AddComponent<UI_Main_Menu>();
+		GameObject stats = (GameObject)Resources.Load("Stats"); // shown in debug builds
+		menu.m_statsPrefab = stats.GetComponent<GUIText>() != null ? stats.GetComponent<GUIText>() : stats.AddComponent<GUIText>();
 		menu.menu_wheel = Shown("Menu_Wheel", page, -45f, 0f);
 		menu.croweye = Child(page, "CrowEye");
 		Shown("CROW", page, 32f, 0f).AddComponent<UI_Main_Crow>().crowEye = menu.croweye;

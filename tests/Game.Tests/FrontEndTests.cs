@@ -256,6 +256,15 @@ public class FrontEndTests : GameTest
 	}
 
 	[Fact]
+	public void MenuShowsTheFpsLineInTheBuildWithDebugModeOff()
+	{
+		AppVersion.BUILD_MODE = AppVersion.DEBUG_MODE.DEBUG_MODE_OFF;
+		Menu();
+		Assert.Contains(" fps ", GameObject.Find("Stats(Clone)").guiText.text);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void CrowOnTheMenuPecksAndCaws()
 	{
 		Menu();
