@@ -79,6 +79,7 @@ namespace UnityEngine
 			Input.Reset();
 			Screen.Reset();
 			Shader.s_keywords.Clear();
+			Physics.Reset();
 		}
 
 		// the engine's quit: every script hears OnApplicationQuit
@@ -96,27 +97,21 @@ namespace UnityEngine
 			Time.s_unscaledTime += dt;
 			float step = dt;
 			s_fixedAccumulator += step;
+			StartNew();
 			while (s_fixedAccumulator >= Time.fixedDeltaTime)
 			{
 				s_fixedAccumulator -= Time.fixedDeltaTime;
 				Time.s_deltaTime = Time.fixedDeltaTime;
 				foreach (MonoBehaviour mb in AllBehaviours())
 					if (mb.m_started && mb.enabled && Alive(mb)) Call(mb, "FixedUpdate", null, false);
-				foreach (GameObject go in Objects())
-				{
-					Rigidbody body = go.GetComponent<Rigidbody>();
-					if (body != null && !body.isKinematic && go.activeInHierarchy)
-						go.transform.position += body.velocity * Time.fixedDeltaTime;
-				}
+				Physics.Step(Time.fixedDeltaTime);
 			}
 			Time.s_time += step;
 			Time.s_deltaTime = step;
-			foreach (MonoBehaviour mb in AllBehaviours())
-				if (!mb.m_started && mb.enabled && Alive(mb))
-				{
-					mb.m_started = true;
-					Call(mb, "Start", null, false);
-				}
+			foreach (GameObject go in Objects())
+				foreach (ParticleSystem ps in go.GetComponents<ParticleSystem>())
+					if (ps.isPlaying && go.activeInHierarchy) ps.time += step;
+			StartNew();
 			foreach (MonoBehaviour mb in AllBehaviours())
 				if (mb.m_started && mb.enabled && Alive(mb)) Call(mb, "Update", null, false);
 			RunInvokes();
@@ -125,6 +120,17 @@ namespace UnityEngine
 				if (mb.m_started && mb.enabled && Alive(mb)) Call(mb, "LateUpdate", null, false);
 			MouseMessages();
 			EndOfFrame();
+		}
+
+		// Start for the components added since, before their first FixedUpdate or Update
+		static void StartNew()
+		{
+			foreach (MonoBehaviour mb in AllBehaviours())
+				if (!mb.m_started && mb.enabled && Alive(mb))
+				{
+					mb.m_started = true;
+					Call(mb, "Start", null, false);
+				}
 		}
 
 		static bool Alive(Component c) { return !c.m_destroyed && c.m_gameObject != null && c.m_gameObject.activeInHierarchy; }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's legacy particles and particle system (not the real engine): plain state, nothing is simulated.
+// Stand-in for the engine's legacy particles and particle system (not the real engine): plain state, nothing is simulated but a system's time.
 namespace UnityEngine
 {
 	public struct Particle
@@ -37,12 +37,13 @@ namespace UnityEngine
 
 	public class ParticleRenderer : Renderer { }
 
+	// plays on awake; the host advances its time while it plays
 	public class ParticleSystem : Component
 	{
 		public float startSpeed;
 		public float startSize;
 		public float time;
-		public bool m_playing;
+		public bool m_playing = true;
 		public bool isPlaying { get { return m_playing; } }
 		public void Play() { m_playing = true; }
 		public void Stop() { m_playing = false; }

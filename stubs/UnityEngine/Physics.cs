@@ -1,4 +1,4 @@
-// Stand-in for the engine's physics (not the real engine): colliders as world bounds, raycasts, bodies that keep what is set.
+// Stand-in for the engine's physics (not the real engine): boxes for raycasts, gravity, bodies stopped by solid colliders, contact messages.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -50,18 +50,23 @@ namespace UnityEngine
 		// an instance of the default material until one is set
 		public PhysicMaterial material { get { if (m_material == null) m_material = new PhysicMaterial { name = "Default (Instance)" }; return m_material; } set { m_material = value; } }
 		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		// the collider as a box in its own frame
+		internal virtual Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector3.one); } }
 
-		// the world bounds of a local box
-		internal Bounds WorldBounds(Vector3 center, Vector3 size)
+		// the world bounds of the local box
+		public virtual Bounds bounds
 		{
-			Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-			for (int i = 0; i < 8; i++)
+			get
 			{
-				Vector3 corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
-				b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(corner, size)));
+				Bounds local = LocalBox;
+				Bounds b = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+				{
+					Vector3 corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
+					b.Encapsulate(transform.TransformPoint(local.center + Vector3.Scale(corner, local.size)));
+				}
+				return b;
 			}
-			return b;
 		}
 	}
 
@@ -69,24 +74,35 @@ namespace UnityEngine
 	{
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
-		public override Bounds bounds { get { return WorldBounds(center, size); } }
+		internal override Bounds LocalBox { get { return new Bounds(center, size); } }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
-		public override Bounds bounds { get { return WorldBounds(center, Vector3.one * radius * 2f); } }
+		internal override Bounds LocalBox { get { return new Bounds(center, Vector3.one * radius * 2f); } }
+		// a ball's bounds do not change as it turns
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				float scale = System.Math.Max(System.Math.Abs(s.x), System.Math.Max(System.Math.Abs(s.y), System.Math.Abs(s.z)));
+				return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2f * scale);
+			}
+		}
 	}
 
 	public class MeshCollider : Collider
 	{
-		public override Bounds bounds { get { return WorldBounds(Vector3.zero, Vector3.one); } }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
+		// the velocity at the start of the physics step, before anything stopped the body
+		internal Vector3 m_stepVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
@@ -126,7 +142,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hit, distance, layerMask); }
 
-		// the ray against the world bounds of every enabled collider; the nearest hit wins
+		// the ray against every enabled collider, a box in its own frame; the nearest hit wins
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
 		{
 			hit = new RaycastHit();
@@ -139,16 +155,21 @@ namespace UnityEngine
 				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
 				foreach (Collider c in go.GetComponents<Collider>())
 				{
-					if (!c.enabled) continue;
-					Bounds b = c.bounds;
-					if (b.Contains(origin)) continue;
+					Vector3 scale = c.transform.lossyScale;
+					if (!c.enabled || scale.x == 0f || scale.y == 0f || scale.z == 0f) continue;
+					// the ray in the box's frame keeps its parameter: a point at t is t away in the world
+					Bounds box = c.LocalBox;
+					Vector3 localOrigin = c.transform.InverseTransformPoint(origin) - box.center;
+					Vector3 localDir = c.transform.InverseTransformPoint(origin + dir) - box.center - localOrigin;
+					Bounds inside = new Bounds(Vector3.zero, box.size + Vector3.one * 2e-4f);
+					if (inside.Contains(localOrigin)) continue;
 					float enter;
 					Vector3 normal;
-					if (Slab(b, origin, dir, out enter, out normal) && enter <= best)
+					if (Slab(new Bounds(Vector3.zero, box.size), localOrigin, localDir, out enter, out normal) && enter <= best)
 					{
 						best = enter;
 						found = true;
-						hit = new RaycastHit { collider = c, distance = enter, point = origin + dir * enter, normal = normal };
+						hit = new RaycastHit { collider = c, distance = enter, point = origin + dir * enter, normal = c.transform.rotation * normal };
 					}
 				}
 			}
@@ -160,27 +181,170 @@ namespace UnityEngine
 			enter = 0f;
 			float exit = float.PositiveInfinity;
 			normal = Vector3.zero;
-			float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z };
-			float[] min = { b.min.x, b.min.y, b.min.z }, max = { b.max.x, b.max.y, b.max.z };
 			for (int axis = 0; axis < 3; axis++)
 			{
-				if (System.Math.Abs(d[axis]) < 1e-8f)
+				if (System.Math.Abs(dir[axis]) < 1e-8f)
 				{
-					if (o[axis] < min[axis] || o[axis] > max[axis]) return false;
+					if (origin[axis] < b.min[axis] || origin[axis] > b.max[axis]) return false;
 					continue;
 				}
-				float t1 = (min[axis] - o[axis]) / d[axis], t2 = (max[axis] - o[axis]) / d[axis];
+				float t1 = (b.min[axis] - origin[axis]) / dir[axis], t2 = (b.max[axis] - origin[axis]) / dir[axis];
 				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
 				if (t1 > enter)
 				{
 					enter = t1;
-					float side = d[axis] > 0f ? -1f : 1f;
-					normal = new Vector3(axis == 0 ? side : 0f, axis == 1 ? side : 0f, axis == 2 ? side : 0f);
+					normal = Vector3.zero;
+					normal[axis] = dir[axis] > 0f ? -1f : 1f;
 				}
 				if (t2 < exit) exit = t2;
 				if (enter > exit) return false;
 			}
 			return true;
+		}
+
+		// touching within this distance is a contact; overlapping by more blocks a move
+		const float Skin = 1e-4f;
+		static readonly Vector3[] s_axes = { Vector3.right, Vector3.up, Vector3.forward };
+		// the pairs in contact after the last step, and whether each is a trigger pair
+		static Dictionary<KeyValuePair<Collider, Collider>, bool> s_contacts = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
+
+		internal static void Reset()
+		{
+			gravity = new Vector3(0f, -9.81f, 0f);
+			s_contacts.Clear();
+		}
+
+		// one fixed step: gravity, moves stopped by solid colliders, then the contact messages
+		internal static void Step(float dt)
+		{
+			List<Rigidbody> bodies = new List<Rigidbody>();
+			foreach (GameObject go in Host.Objects())
+			{
+				Rigidbody body = go.GetComponent<Rigidbody>();
+				if (body == null || !go.activeInHierarchy) continue;
+				if (!body.isKinematic && body.useGravity) body.velocity += gravity * dt;
+				body.m_stepVelocity = body.velocity;
+				if (!body.isKinematic) bodies.Add(body);
+			}
+			foreach (Rigidbody body in bodies)
+				for (int axis = 0; axis < 3; axis++)
+				{
+					float delta = body.velocity[axis] * dt;
+					if (delta != 0f && Move(body, axis, delta, 0) < System.Math.Abs(delta) - Skin)
+					{
+						Vector3 v = body.velocity;
+						v[axis] = 0f;
+						body.velocity = v;
+					}
+				}
+			Contacts();
+		}
+
+		static bool Usable(Collider c) { return c.enabled && !c.m_destroyed && c.gameObject.activeInHierarchy; }
+
+		static List<Collider> Colliders()
+		{
+			List<Collider> list = new List<Collider>();
+			foreach (GameObject go in Host.Objects())
+				if (go.activeInHierarchy)
+					foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled) list.Add(c);
+			return list;
+		}
+
+		// moves the body along one axis as far as the first solid collider in its way, pushing a body that is not
+		// kinematic along; returns the distance moved
+		static float Move(Rigidbody body, int axis, float delta, int depth)
+		{
+			float sign = delta > 0f ? 1f : -1f, allowed = System.Math.Abs(delta);
+			List<KeyValuePair<float, Collider>> ahead = new List<KeyValuePair<float, Collider>>();
+			foreach (Collider mine in body.GetComponents<Collider>())
+			{
+				if (!mine.enabled || mine.isTrigger) continue;
+				Bounds b = mine.bounds;
+				foreach (Collider other in Colliders())
+				{
+					if (other.isTrigger || Within(other.transform, body.transform)) continue;
+					Bounds o = other.bounds;
+					bool across = true;
+					for (int i = 0; i < 3; i++) if (i != axis && Depth(b, o, i) <= Skin) across = false;
+					float gap = sign > 0f ? o.min[axis] - b.max[axis] : b.min[axis] - o.max[axis];
+					if (across && gap >= -Skin && gap < allowed) ahead.Add(new KeyValuePair<float, Collider>(System.Math.Max(gap, 0f), other));
+				}
+			}
+			ahead.Sort((p, q) => p.Key.CompareTo(q.Key));
+			foreach (KeyValuePair<float, Collider> blocker in ahead)
+			{
+				if (blocker.Key >= allowed) break;
+				Rigidbody pushed = blocker.Value.attachedRigidbody;
+				if (pushed != null && !pushed.isKinematic && pushed != body && depth < 4)
+					allowed = blocker.Key + Move(pushed, axis, sign * (allowed - blocker.Key), depth + 1);
+				else
+					allowed = blocker.Key;
+			}
+			Vector3 step = Vector3.zero;
+			step[axis] = sign * allowed;
+			body.transform.position += step;
+			return allowed;
+		}
+
+		static float Depth(Bounds a, Bounds b, int axis) { return System.Math.Min(a.max[axis], b.max[axis]) - System.Math.Max(a.min[axis], b.min[axis]); }
+
+		static bool Within(Transform t, Transform root)
+		{
+			for (; t != null; t = t.parent) if (t == root) return true;
+			return false;
+		}
+
+		// colliders whose bounds touch, one of them with a rigidbody: trigger messages when either is a trigger,
+		// collision messages when a body that is not kinematic takes part; Enter, Stay, then Exit once apart
+		static void Contacts()
+		{
+			Dictionary<KeyValuePair<Collider, Collider>, bool> now = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
+			List<Collider> all = Colliders();
+			List<Bounds> bounds = new List<Bounds>();
+			foreach (Collider c in all) bounds.Add(c.bounds);
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if ((ra == null && rb == null) || a.gameObject == b.gameObject) continue;
+					bool trigger = a.isTrigger || b.isTrigger;
+					if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
+					bool touch = true;
+					for (int axis = 0; axis < 3; axis++) if (Depth(bounds[i], bounds[j], axis) < -Skin) touch = false;
+					if (touch) now[new KeyValuePair<Collider, Collider>(a, b)] = trigger;
+				}
+			Dictionary<KeyValuePair<Collider, Collider>, bool> before = s_contacts;
+			s_contacts = now;
+			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> pair in now)
+				Send(pair.Key.Key, pair.Key.Value, pair.Value, before.ContainsKey(pair.Key) ? "Stay" : "Enter");
+			foreach (KeyValuePair<KeyValuePair<Collider, Collider>, bool> pair in before)
+				if (!now.ContainsKey(pair.Key) && Usable(pair.Key.Key) && Usable(pair.Key.Value))
+					Send(pair.Key.Key, pair.Key.Value, pair.Value, "Exit");
+		}
+
+		static void Send(Collider a, Collider b, bool trigger, string stage)
+		{
+			if (trigger)
+			{
+				a.gameObject.SendMessage("OnTrigger" + stage, b, SendMessageOptions.DontRequireReceiver);
+				if (Usable(a) && Usable(b)) b.gameObject.SendMessage("OnTrigger" + stage, a, SendMessageOptions.DontRequireReceiver);
+				return;
+			}
+			Bounds ba = a.bounds, bb = b.bounds;
+			Vector3 point = Vector3.zero;
+			for (int axis = 0; axis < 3; axis++) point[axis] = (System.Math.Max(ba.min[axis], bb.min[axis]) + System.Math.Min(ba.max[axis], bb.max[axis])) * 0.5f;
+			Vector3 va = Velocity(a), vb = Velocity(b);
+			a.gameObject.SendMessage("OnCollision" + stage, Hit(b, vb - va, point), SendMessageOptions.DontRequireReceiver);
+			if (Usable(a) && Usable(b)) b.gameObject.SendMessage("OnCollision" + stage, Hit(a, va - vb, point), SendMessageOptions.DontRequireReceiver);
+		}
+
+		static Vector3 Velocity(Collider c) { Rigidbody r = c.attachedRigidbody; return r == null ? Vector3.zero : r.m_stepVelocity; }
+
+		static Collision Hit(Collider other, Vector3 relativeVelocity, Vector3 point)
+		{
+			return new Collision { collider = other, relativeVelocity = relativeVelocity, contacts = new[] { new ContactPoint { point = point } } };
 		}
 	}
 }

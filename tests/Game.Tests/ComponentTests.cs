@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -226,6 +227,7 @@ public class ComponentTests : GameTest
 	{
 		GameObject drop = new GameObject("Drop");
 		drop.AddComponent<Rigidbody>();
+		drop.AddComponent<SphereCollider>().radius = 0.1f;
 		WaterEmitter emitter = new GameObject("Emitter").AddComponent<WaterEmitter>();
 		emitter.transform.position = new Vector3(3f, 0f, 0f);
 		emitter.water = drop;
@@ -233,24 +235,22 @@ public class ComponentTests : GameTest
 		Host.Frames(2);
 		Rigidbody[] drops = Object.FindObjectsOfType<Rigidbody>();
 		Assert.Equal(4, drops.Length);
-		Assert.Equal(new Vector3(3f, 0f, 0f), drops[3].transform.position);
+		Assert.Equal(3f, drops[3].transform.position.x);
 
+		// what falls into a respawn volume goes back to the spawn point; the ball's volume sends back the ball alone
 		Transform spawn = new GameObject("Spawn").transform;
 		spawn.position = new Vector3(1f, 2f, 0f);
-		GameObject ball = new GameObject("Ball");
-		ball.AddComponent<SphereCollider>();
-		Trigger_BallRespawn ballRespawn = new GameObject("BallRespawn").AddComponent<Trigger_BallRespawn>();
+		GameObject ball = LevelScene.Child("Ball", null, new Vector3(-0.5f, 0f, 0f));
+		ball.AddComponent<SphereCollider>().radius = 0.1f;
+		ball.AddComponent<Rigidbody>();
+		Trigger_BallRespawn ballRespawn = LevelScene.Box("BallRespawn", "Untagged", null, new Vector3(0f, -1f, 0f), new Vector3(2f, 0.2f, 1f), true).AddComponent<Trigger_BallRespawn>();
 		ballRespawn.spawnpoint = spawn;
 		ballRespawn.ball = ball;
-		WaterRespawn waterRespawn = new GameObject("WaterRespawn").AddComponent<WaterRespawn>();
-		waterRespawn.spawnpoint = spawn;
-		drop.AddComponent<SphereCollider>();
-		ballRespawn.SendMessage("OnTriggerEnter", drop.collider);
-		Assert.Equal(Vector3.zero, drop.transform.position);
-		ballRespawn.SendMessage("OnTriggerEnter", ball.collider);
-		Assert.Equal(spawn.position, ball.transform.position);
-		waterRespawn.SendMessage("OnTriggerEnter", drop.collider);
-		Assert.Equal(spawn.position, drop.transform.position);
+		LevelScene.Box("WaterRespawn", "Untagged", null, new Vector3(3f, -1f, 0f), new Vector3(1f, 0.2f, 1f), true).AddComponent<WaterRespawn>().spawnpoint = spawn;
+		Host.Frames(40);
+		Assert.Equal(1f, ball.transform.position.x);
+		Assert.True(drop.transform.position.x == 0f && drop.transform.position.y < -1.2f);
+		Assert.All(drops.Skip(1), d => Assert.Equal(1f, d.transform.position.x));
 		Assert.Empty(Host.Errors);
 	}
 

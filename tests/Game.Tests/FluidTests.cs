@@ -39,15 +39,12 @@ public class FluidTests : GameTest
 	// a box that the fluid's trigger touches, solid to the fluid
 	GameObject Solid(Transform parent, Vector3 at, Vector3 size)
 	{
-		GameObject go = LevelScene.Box("Solid", "Untagged", parent, at, size, false);
-		m_manager.SendMessage("OnTriggerEnter", go.collider);
-		return go;
+		return LevelScene.Box("Solid", "Untagged", parent, at, size, false);
 	}
 
 	// a floor with walls 4 high at its ends
 	void Basin(GameObject floor)
 	{
-		m_manager.SendMessage("OnTriggerEnter", floor.collider);
 		Bounds b = floor.collider.bounds;
 		foreach (float side in new[] { -1f, 1f })
 			Solid(floor.transform.parent, b.center + new Vector3(side * (b.extents.x + 0.25f), 1.5f, 0f), new Vector3(0.5f, 4f, 1f));
@@ -176,7 +173,6 @@ public class FluidTests : GameTest
 	{
 		Emitter(LevelScene.Girl.transform.position + new Vector3(0f, 1.5f, 0f), 100).m_frequency = 50;
 		Basin(GameObject.Find("Floor"));
-		m_manager.SendMessage("OnTriggerEnter", LevelScene.Girl.collider);
 	}
 
 	[Fact]

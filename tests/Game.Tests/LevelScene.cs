@@ -4,8 +4,9 @@ using UnityEngine;
 
 // A level as its scene holds it, scaled down under the root LevelProper: the camera with its fader, the tiles
 // Tile_1..Tile_6 (3 x 2, side 4; Tile_1 turns Tile_3 with it), the player Girl standing on the floor of Tile_5,
-// two feathers, the Portal, the crow Hugin and LevelBounds_Bottom; the puzzle pieces with the names, tags,
-// layers and fields their scripts look up. The effect prefabs get the parts the scripts look up in them.
+// which goes on through Tile_4 and ends at a ledge over Tile_6, two feathers on Tile_4, the Portal, the crow
+// Hugin and LevelBounds_Bottom, which restarts the level; the puzzle pieces with the names, tags, layers and
+// fields their scripts look up. The effect prefabs get the parts the scripts look up in them.
 public static class LevelScene
 {
 	public const string Name = "M_L1";
@@ -53,7 +54,7 @@ public static class LevelScene
 		first.targetToSpin = Tile(3).gameObject;
 
 		GameObject girl = Box("Girl", "Player", level.transform, new Vector3(0f, -2.5f, 0.235f), new Vector3(0.3f, 0.94f, 1f), false);
-		girl.AddComponent<Rigidbody>();
+		girl.AddComponent<Rigidbody>().mass = 50f;
 		girl.AddComponent<MeshRenderer>();
 		girl.AddComponent<Player_Movement>();
 		Player_Animation animation = girl.AddComponent<Player_Animation>();
@@ -61,9 +62,10 @@ public static class LevelScene
 			if (f.FieldType == typeof(Texture2D)) f.SetValue(animation, new Texture2D());
 		Child("FeatherTrail", girl.transform, girl.transform.position).AddComponent<ParticleEmitter>();
 		Box("Floor", "Untagged", Tile(5), new Vector3(0f, -3.47f, 0f), new Vector3(4f, 1f, 1f), false);
-		Box("LevelBounds_Bottom", "Untagged", level.transform, new Vector3(0f, -6f, 0f), new Vector3(20f, 1f, 4f), true);
-		Feather(Tile(4), new Vector3(-4f, -2.5f, 0f));
-		Feather(Tile(6), new Vector3(4f, -2.5f, 0f));
+		Box("Floor", "Untagged", Tile(4), new Vector3(-4f, -3.47f, 0f), new Vector3(4f, 1f, 1f), false);
+		Box("LevelBounds_Bottom", "Untagged", level.transform, new Vector3(0f, -6f, 0f), new Vector3(20f, 1f, 4f), true).AddComponent<Trigger_RestartLevel>();
+		Feather(Tile(4), new Vector3(-3f, -2.5f, 0f));
+		Feather(Tile(4), new Vector3(-5f, -2.5f, 0f));
 
 		new GameObject("Portal").AddComponent<Portal>().transform.parent = level.transform;
 		Box("Hugin", "Hugin", level.transform, new Vector3(-200f, 60f, 0f), Vector3.one, true).AddComponent<Crow_NPC>();
@@ -101,7 +103,7 @@ public static class LevelScene
 
 	public static Rigidbody Crate(Transform tile, Vector3 position)
 	{
-		return Box("Crate", "Movables", tile, position, Vector3.one * 0.5f, false).AddComponent<Rigidbody>();
+		return Box("Crate", "Movables", tile, position, Vector3.one * 0.6f, false).AddComponent<Rigidbody>();
 	}
 
 	public static Trigger_KillPlayer Hazard(Player_Movement.KillTypes type, Transform parent, Vector3 position)
@@ -151,14 +153,17 @@ public static class LevelScene
 
 	public static Hazard_Boulder Boulder(Transform tile, Vector3 position)
 	{
-		GameObject go = Box("Boulder", "Movables", tile, position, Vector3.one * 0.6f, false);
+		GameObject go = Child("Boulder", tile, position);
+		go.tag = "Movables";
+		go.AddComponent<SphereCollider>().radius = 0.3f;
 		go.layer = 10;
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<MeshRenderer>();
 		return go.AddComponent<Hazard_Boulder>();
 	}
 
-	// an orb in Tile_2 whose switch sends its soul to a platform travelling A (its start), B and C
+	// an orb resting in its switch on the floor of Tile_5, left of the girl; the switch sends its soul to a
+	// platform travelling A (its start), B and C
 	public static Mover_Platform OrbSwitchPlatform(Vector3 a, Vector3 b, Vector3 c)
 	{
 		GameObject level = GameObject.Find("LevelProper");
@@ -169,12 +174,14 @@ public static class LevelScene
 		mover.pointB = Child("PointB", level.transform, b).transform;
 		mover.pointC = Child("PointC", level.transform, c).transform;
 		mover.hasExtraPoint = true;
-		GameObject orb = Box("Orb", "Movables", Tile(2), new Vector3(-1f, 2.5f, 0f), Vector3.one * 0.4f, false);
+		GameObject orb = Child("Orb", Tile(5), new Vector3(-1.2f, -2.77f, 0f));
+		orb.tag = "Movables";
+		orb.AddComponent<SphereCollider>().radius = 0.2f;
 		orb.layer = 10;
 		orb.AddComponent<Rigidbody>();
 		orb.AddComponent<MeshRenderer>();
 		orb.AddComponent<Entity_Orb>().respawnValues = new Vector2(1f, 1f);
-		GameObject button = Box("Switch", "Untagged", Tile(2), orb.transform.position, Vector3.one * 0.5f, true);
+		GameObject button = Box("Switch", "Untagged", Tile(5), orb.transform.position, Vector3.one * 0.5f, true);
 		button.AddComponent<ParticleEmitter>();
 		Trigger_Switch sw = button.AddComponent<Trigger_Switch>();
 		sw.orb = orb;

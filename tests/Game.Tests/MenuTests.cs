@@ -271,6 +271,7 @@ public class MenuTests : GameTest
 		LevelScene.Load(() => {
 			ui = InGame();
 			boulder = LevelScene.Boulder(LevelScene.Tile(4), new Vector3(-4f, -2f, 0f));
+			LevelScene.Box("Floor", "Untagged", LevelScene.Tile(4), new Vector3(-4f, -2.8f, 0f), new Vector3(4f, 1f, 1f), false);
 		});
 		Vector3 rolling = new Vector3(0.5f, 0f, 0f);
 		boulder.rigidbody.velocity = rolling;
