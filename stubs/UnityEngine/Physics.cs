@@ -161,7 +161,7 @@ namespace UnityEngine
 					Bounds box = c.LocalBox;
 					Vector3 localOrigin = c.transform.InverseTransformPoint(origin) - box.center;
 					Vector3 localDir = c.transform.InverseTransformPoint(origin + dir) - box.center - localOrigin;
-					Bounds inside = new Bounds(Vector3.zero, box.size + Vector3.one * 2e-4f);
+					Bounds inside = new Bounds(Vector3.zero, box.size + Vector3.one * 2f * Skin);
 					if (inside.Contains(localOrigin)) continue;
 					float enter;
 					Vector3 normal;
