@@ -268,6 +268,10 @@ namespace UnityEngine
 					bool across = true;
 					for (int i = 0; i < 3; i++) if (i != axis && Depth(b, o, i) <= Skin) across = false;
 					float gap = sign > 0f ? o.min[axis] - b.max[axis] : b.min[axis] - o.max[axis];
+					// a box already in it stops at once going deeper along the axis it overlaps least
+					bool least = true;
+					for (int i = 0; i < 3; i++) if (Depth(b, o, i) < Depth(b, o, axis)) least = false;
+					if (gap < -Skin && least && sign * (o.center[axis] - b.center[axis]) > 0f) gap = 0f;
 					if (across && gap >= -Skin && gap < allowed) ahead.Add(new KeyValuePair<float, Collider>(System.Math.Max(gap, 0f), other));
 				}
 			}

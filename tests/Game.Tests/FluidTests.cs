@@ -197,6 +197,20 @@ public class FluidTests : GameTest
 		Host.Frames(300);
 
 		Assert.Equal(Player_Movement.PlayerState.Swimming, LevelScene.Player.estadoPlayer);
+
+		// she turns as she swims left; her turned box stays on the floor
+		Transform girl = LevelScene.Girl.transform;
+		float x = girl.position.x;
+		int loads = Host.LoadedScenes.Count;
+		Host.SetButton("Left", true);
+		for (int i = 0; i < 20; i++)
+		{
+			Host.Frame();
+			Assert.InRange(girl.collider.bounds.min.y, -3.02f, -2.92f);
+		}
+		Host.SetButton("Left", false);
+		Assert.True(girl.position.x < x);
+		Assert.Equal(loads, Host.LoadedScenes.Count);
 		Assert.Empty(Host.Errors);
 	}
 
