@@ -204,7 +204,6 @@ namespace UnityEngine
 
 		// touching within this distance is a contact; overlapping by more blocks a move
 		const float Skin = 1e-4f;
-		static readonly Vector3[] s_axes = { Vector3.right, Vector3.up, Vector3.forward };
 		// the pairs in contact after the last step, and whether each is a trigger pair
 		static Dictionary<KeyValuePair<Collider, Collider>, bool> s_contacts = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
 
