@@ -25,12 +25,12 @@ public class Crow_Munin : MonoBehaviour {
 	}
 	//Resetar Alvo randomico
 	public Vector3 ResetTarget(){
-		return new Vector3(Random.Range(-1, 1), Random.Range(0, 2),0.0f);
+		return new Vector3(Random.Range(-1, 2), Random.Range(0, 2),0.0f);
 	}
 
 	public int ResetSec(){
 		timer = 0.0f;
-		return Random.Range(-1, 1);
+		return Random.Range(2, 5);
 	}
 	
 	void Update () 

@@ -56,7 +56,7 @@ public class Crow_NPC : MonoBehaviour
 	public int ResetSec()
 	{
 		timer = 0;
-		return Random.Range(-1,1);
+		return Random.Range(2,5);
 	}
 
 	void OnTriggerEnter (Collider other) 

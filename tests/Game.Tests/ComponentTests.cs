@@ -260,7 +260,11 @@ public class ComponentTests : GameTest
 		Crow_NPC hugin = null;
 		LevelScene.Load(() => { hugin = GameObject.Find("Hugin").GetComponent<Crow_NPC>(); });
 		Vector3 girl = LevelScene.Girl.transform.position;
-		Assert.Equal(-200f * LevelScene.Scale, hugin.transform.position.x, 3);
+		Assert.Equal(-200f * LevelScene.Scale, hugin.transform.position.x, 2);
+		// idle, each crow keeps its drift for a few seconds
+		Vector3 drift = hugin.target;
+		Host.Frames(30);
+		Assert.Equal(drift, hugin.target);
 		hugin.estadoCorvo = Crow_NPC.Estado.Travel;
 		Host.Frames(60);
 		Assert.Equal(Crow_NPC.Estado.Idle, hugin.estadoCorvo);
@@ -272,6 +276,8 @@ public class ComponentTests : GameTest
 
 		Crow_Munin munin = new GameObject("Munin").AddComponent<Crow_Munin>();
 		Assert.Equal(180f, munin.transform.eulerAngles.y, 3);
+		Host.Frames(30);
+		Assert.Equal(0.5f, munin.timer, 2);
 		munin.estadoCorvo = Crow_Munin.Estado.Travel;
 		Host.Frame(0.1f);
 		Assert.True(munin.transform.position.x > 5f);
