@@ -125,7 +125,7 @@ public class Entity_Orb : MonoBehaviour {
 		
 		if(Vector3.Distance(Soul.transform.position,new Vector3(target.transform.position.x,target.transform.position.y,Soul.transform.position.z))<1*levelScale && !TilesAreRotating)
 		{
-			if(!target.GetComponent<Mover_Platform>().activated && !transform.parent.GetComponent<Mouse_RotationBase>().TileIsRotating)
+			if(!target.GetComponent<Mover_Platform>().activated && (transform.parent == null || !transform.parent.GetComponent<Mouse_RotationBase>().TileIsRotating))
 			{
 				target.GetComponent<Mover_Platform>().activated=true;	
 			}

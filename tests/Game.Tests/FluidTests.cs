@@ -238,6 +238,7 @@ public class FluidTests : GameTest
 		while (liquid.TileIsRotating) Host.Frame();
 
 		Assert.Equal(270f, liquid.transform.eulerAngles.z, 1);
+		Assert.Equal(GameObject.Find("LevelProper").transform, LevelScene.Girl.transform.parent);
 		Assert.True(m_manager.EnableSimulation);
 		Assert.True(before.Count > 20);
 		foreach (KeyValuePair<FluidParticle, Vector2> p in before)

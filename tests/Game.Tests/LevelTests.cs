@@ -125,6 +125,7 @@ public class LevelTests : GameTest
 		Assert.False(tile.TileIsRotating || linked.TileIsRotating);
 		Assert.True(Near(tile.transform.right, -Vector3.up) && Near(linked.transform.right, -Vector3.up));
 		Assert.Equal(Player_Movement.PlayerState.Normal, LevelScene.Player.estadoPlayer);
+		Assert.Equal(GameObject.Find("LevelProper").transform, LevelScene.Girl.transform.parent);
 		Assert.True(!crate.isKinematic && kill.collider.enabled);
 		Host.Frames(60);
 		Assert.True(beam.Activated);
@@ -343,7 +344,9 @@ public class LevelTests : GameTest
 		Host.SetButton("Left", false);
 		Assert.Equal(1, SaveGame.GetInt("ACH_ORB", 0));
 		Hold("Right", 20);
-		Host.Frames(50);
+		// a tile turned while the broken orb waits to respawn
+		Click(LevelScene.Tile(1));
+		Host.Frames(48);
 		Assert.False(orb.renderer.enabled);
 		Host.Frames(130);
 		Assert.True(orb.renderer.enabled && orb.transform.parent == LevelScene.Tile(5));
