@@ -589,8 +589,9 @@ public class Mouse_Rotation : Mouse_RotationBase {
 					PScript.estadoPlayer = PScript.BackupPlayerState;
 				}
 
-				if (Player.transform.parent != null){
+				if (PlayerParent != null){
 					Player.transform.parent = PlayerParent;
+					PlayerParent = null;
 				}
 
 				//foreach on objects that are not the player to improve performance

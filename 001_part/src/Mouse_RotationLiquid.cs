@@ -746,9 +746,10 @@ public class Mouse_RotationLiquid : Mouse_RotationBase
                 Player.estadoPlayer = Player.BackupPlayerState;
                 Player.enabled = true;
 
-                if(Player.transform.parent != null)
+                if(PlayerParent != null)
                 {
                     Player.transform.parent = PlayerParent;
+                    PlayerParent = null;
                 }
 
                 foreach (GameObject obj in MovableObjects)
