@@ -251,7 +251,7 @@ public class Mouse_RotationLiquid : Mouse_RotationBase
     {
         foreach ( FluidParticleUnity fpu in m_fluidManager.FluidParticlesUnity )
         {
-            if ( collider.bounds.Contains( fpu.transform.position ) )
+            if ( collider.bounds.Contains( fpu.transform.position ) && !m_fluidInsideList.Contains( fpu ) )
             {
                 m_fluidInsideList.Add( fpu );
             }
