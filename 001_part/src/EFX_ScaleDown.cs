@@ -30,7 +30,6 @@ public class EFX_ScaleDown : MonoBehaviour {
 			PE.worldVelocity = new Vector3(PE.worldVelocity.x*levelScale, PE.worldVelocity.y*levelScale, PE.worldVelocity.z*levelScale);
 			PE.localVelocity = new Vector3(PE.localVelocity.x*levelScale, PE.localVelocity.y*levelScale, PE.localVelocity.z*levelScale);
 			PE.rndVelocity = new Vector3(PE.rndVelocity.x*levelScale, PE.rndVelocity.y*levelScale, PE.rndVelocity.z*levelScale);
-			PE.rndVelocity = new Vector3(PE.rndVelocity.x*levelScale, PE.rndVelocity.y*levelScale, PE.rndVelocity.z*levelScale);
 		}
 		
 		if (PA != null) {

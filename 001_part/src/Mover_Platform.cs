@@ -171,7 +171,8 @@ public class Mover_Platform : MonoBehaviour
 			if (Vector3.Distance(transform.position, pointC.position) < 0.1f * levelScale)
 			{
 				estadoActual = Estado.WaitinC;
-				Grid.SFX.PlaySFX(m_moveSound, m_soundTag, false, null, 1f);
+				Grid.SFX.StopSFX(m_moveSound, m_soundTag);
+				Grid.SFX.PlaySFX(m_stopSound, m_soundTag, false, null, 1f);
 			}
 			break;
 			

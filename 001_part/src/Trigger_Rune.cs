@@ -54,8 +54,8 @@ public class Trigger_Rune : MonoBehaviour
 					{
 						//Activate once the rune is out of travel
 						runeEnabled = true;
-						AudioSource soundSFX = new AudioSource();
-						soundSFX = gameObject.AddComponent<AudioSource>();
+						AudioSource soundSFX = audio;
+						if(soundSFX == null) soundSFX = gameObject.AddComponent<AudioSource>();
 						float randomPitch = (float)System.Math.Round(Random.Range(0.70f,1.20f),1);
 						soundSFX.pitch = randomPitch;
 						Grid.SFX.PlaySFX("Rune_Activate",m_soundTag,false,soundSFX,1.0f);
