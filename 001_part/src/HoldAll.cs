@@ -24,6 +24,12 @@ public class HoldAll : MonoBehaviour {
 
     void Awake()
     {
+        // the scene that holds it loaded again: keep the first
+        if (m_instance != null && m_instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         m_instance = this;
         DontDestroyOnLoad(transform.gameObject);
 

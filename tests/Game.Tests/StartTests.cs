@@ -15,6 +15,13 @@ public class StartTests : GameTest
 		Assert.True(HoldAll.m_instance);
 		Assert.Null(GameObject.Find("Loader"));
 		Assert.Equal(120, Application.targetFrameRate);
+
+		// scene 0 loaded again keeps the first HoldAll alone
+		HoldAll first = HoldAll.m_instance;
+		Application.LoadLevel("__preEverythingScene");
+		Host.Frames(2);
+		Assert.Single(Object.FindObjectsOfType<HoldAll>());
+		Assert.Equal(first, HoldAll.m_instance);
 		Assert.Empty(Host.Errors);
 	}
 
