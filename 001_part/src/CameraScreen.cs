@@ -68,7 +68,7 @@ public class CameraScreen : MonoBehaviour
 		m_orthographicSizeCache = orthographicSize * Screen.height / Screen.width;
 		
 		// assign to camera
-		Camera.main.orthographicSize = m_orthographicSizeCache;
+		m_camera.orthographicSize = m_orthographicSizeCache;
 	}
 	
 	void CreateBars()

@@ -71,6 +71,16 @@ public class ComponentTests : GameTest
 		Host.Frame();
 		Assert.Equal(5f, cam.orthographicSize, 3);
 		Assert.Equal(new Rect(0f, 0f, 1280f, 0f), bottom.pixelInset);
+
+		// a camera set on it, not the main one, is the one resized
+		Camera other = new GameObject("Other Camera").AddComponent<Camera>();
+		other.orthographicSize = 10f;
+		CameraScreen screen = new GameObject("CameraScreen").AddComponent<CameraScreen>();
+		screen.m_camera = other;
+		screen.m_originalAspectRatio = CameraScreen.AspectRatio.AR_4_3;
+		Host.Frame();
+		Assert.Equal(7.5f, other.orthographicSize, 3);
+		Assert.Equal(5f, cam.orthographicSize, 3);
 		Assert.Empty(Host.Errors);
 	}
 
