@@ -70,7 +70,9 @@ public class UI_Fader : MonoBehaviour
 	IEnumerator EnableClicking()
 	{
 		yield return new WaitForSeconds(.5f);
-		IBlocker.collider.enabled = false;
+		// a fade started since keeps blocking until it ends
+		if(!isFading)
+			IBlocker.collider.enabled = false;
 	}
 	
 	void Update()
