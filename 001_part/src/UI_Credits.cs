@@ -67,12 +67,12 @@ public class UI_Credits : MonoBehaviour
 			{	
 				Grid.SFX.PlaySFX("WorldTree_UnlockText3", null, false, null, 1f);
 				playedUnlock = true;
+				StartCoroutine(EndCredits());
 			}
 			
 			MessageBox.GetComponent<Animator>().SetBool("ShowMessage", true);
 			
 			Scroll = false;
-			StartCoroutine(EndCredits());
 		}
 	}
 	
@@ -80,11 +80,12 @@ public class UI_Credits : MonoBehaviour
 	{
 		yield return new WaitForSeconds(5f);
 		
-		if(ThankYou.renderer.material.color.a < 1)
+		while(ThankYou.renderer.material.color.a < 1)
 		{
 			ThankYou.renderer.material.color = new Color(ThankYou.renderer.material.color.r,ThankYou.renderer.material.color.g,ThankYou.renderer.material.color.b,ThankYou.renderer.material.color.a+0.25f*Time.deltaTime);
+			yield return null;
 		}
-		else
+		// faded in: a while later fade out
 		{
 			yield return new WaitForSeconds(2f);
 			m_fader.StartFade(fadeTo, fadeOutDuration);
@@ -93,6 +94,9 @@ public class UI_Credits : MonoBehaviour
 			Grid.m_fadeDuration = fadeOutDuration;
 			Grid.m_fadeOutTheMusic = true;
 		}
+		
+		while(m_fader.isFading)
+			yield return null;
 		
 		if(!m_fader.isFading && changeScene)
 		{

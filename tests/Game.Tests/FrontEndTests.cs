@@ -375,7 +375,11 @@ public class FrontEndTests : GameTest
 		Until(() => text.position.y > 1125f);
 		Host.Frame();
 		Assert.True(credits.MessageBox.GetComponent<Animator>().GetBool("ShowMessage") && Playing("WorldTree_UnlockText3"));
+		// five seconds on, the thanks fade in over four, whatever the frame rate
+		Host.Frames(300);
+		float start = Time.time;
 		Until(() => Alpha(credits.ThankYou) >= 1f, 0.1f);
+		Assert.InRange(Time.time - start, 3.8f, 4.2f);
 		Until(() => Application.loadedLevelName == "Menu", 0.1f);
 		Assert.Empty(Host.Errors);
 	}
@@ -424,5 +428,12 @@ public class FrontEndTests : GameTest
 		Host.Frames(17);
 		Assert.False(fader.isFading);
 		Assert.Equal(Color.white, fader.m_CurrentScreenOverlayColor);
+
+		// a longer fade blocks clicks to its end
+		fader.StartFade(Color.black, 2f);
+		Host.Frames(60);
+		Click(GameObject.Find("english"));
+		Assert.True(fader.isFading && fader.IBlocker.collider.enabled);
+		Assert.False(GameObject.Find("english").GetComponent<UI_Text_Highlight>().MouseIsClick);
 	}
 }
