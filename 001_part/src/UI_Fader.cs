@@ -70,8 +70,8 @@ public class UI_Fader : MonoBehaviour
 	IEnumerator EnableClicking()
 	{
 		yield return new WaitForSeconds(.5f);
-		// a fade started since keeps blocking until it ends
-		if(!isFading)
+		// a fade that StartFade began since the scene's fade-in blocks until it ends
+		if(!isFading || m_TargetScreenOverlayColor == EndColor)
 			IBlocker.collider.enabled = false;
 	}
 	
