@@ -110,9 +110,11 @@ public class UI_InGame : MonoBehaviour
 			{
 				Debug.LogWarning("Gamepad prefab required for this level. Please configure one!");
 			}
-
-			gamepadObj = Instantiate(gamepadPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-			name = "_" + name;
+			else
+			{
+				gamepadObj = Instantiate(gamepadPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+				gamepadObj.name = "_" + gamepadObj.name;
+			}
 		}
 
 		if(AppVersion.BUILD_MODE <= AppVersion.DEBUG_MODE.DEBUG) // Don't show the debug menu/FPS counter for RELEASE or publish builds.
@@ -243,8 +245,7 @@ public class UI_InGame : MonoBehaviour
 			{
 				go.rigidbody.velocity = Vector3.zero;
 			}
-			else
-				go.rigidbody.isKinematic = true;
+			go.rigidbody.isKinematic = true;
 			go.rigidbody.useGravity = false;
 		}	
 
@@ -282,6 +283,12 @@ public class UI_InGame : MonoBehaviour
 					go.rigidbody.useGravity = true;
 					go.rigidbody.velocity = go.GetComponent<Entity_Orb>().savedVelocity;
 				}
+			}
+			// any other movable, as the pause left it
+			if(!go.GetComponent<Hazard_Boulder>() && !go.GetComponent<Entity_Orb>())
+			{
+				go.rigidbody.isKinematic = false;
+				go.rigidbody.useGravity = true;
 			}
 		}
 
@@ -564,10 +571,12 @@ public class UI_InGame : MonoBehaviour
 				{
 					Debug.LogWarning("Gamepad prefab required for this level. Please configure one!");
 				}
-				
-				Destroy(gamepadObj);
-				gamepadObj = Instantiate(gamepadPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-				name = "_" + name;
+				else
+				{
+					Destroy(gamepadObj);
+					gamepadObj = Instantiate(gamepadPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+					gamepadObj.name = "_" + gamepadObj.name;
+				}
 			}
 		}
 		needReset = false;
