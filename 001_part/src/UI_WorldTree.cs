@@ -112,8 +112,9 @@ public class UI_WorldTree : MonoBehaviour
         if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCabability){
             if(!gamepadPrefab){
                 Debug.LogWarning("Gamepad prefab required for this level. Please configure one!");
+            }else{
+                Instantiate(gamepadPrefab, Vector3.zero, Quaternion.identity);
             }
-            Instantiate(gamepadPrefab, Vector3.zero, Quaternion.identity);
         }
 
         if(AppVersion.BUILD_MODE <= AppVersion.BuildMode.Cheater){
