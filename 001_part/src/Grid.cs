@@ -107,7 +107,7 @@ internal static class Grid
 	
 	private static Component SafeComponent(GameObject g, string s)
 	{
-		Component c = g.GetComponent(s);
+		Component c = g != null ? g.GetComponent(s) : null;
 		if (c == null)
 		{
 			BigProblem("The " + s + " component is not there. You're stuffed.");
