@@ -467,7 +467,7 @@ public class UI_Main_Menu : MonoBehaviour
 					Level_Data.DeleteSaveGames();
 					Level_Data.Save_Level(0);
 					Level_Data.Save_World(1);
-					NewGame.GetComponent<UI_Text_Highlight>().MouseIsClick = false;	
+					NewGameOverwrite.GetComponent<UI_Text_Highlight>().MouseIsClick = false;	
 					ActivateLevel();
 				}
 			}
