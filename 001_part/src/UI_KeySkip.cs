@@ -23,7 +23,7 @@ public class UI_KeySkip : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (MasterInput.anyKeyDown)
+		if (MasterInput.anyKeyDown && !KeyPressed)
 		{
 			GetComponent<UI_Fader>().StartFade(fadeTo, fadeOutDuration);
 			Grid.m_fadeDuration = fadeOutDuration;
