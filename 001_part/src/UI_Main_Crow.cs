@@ -156,7 +156,7 @@ public class UI_Main_Crow : MonoBehaviour {
 				renderer.material.SetTexture ("_baseText", crow_c5);
 				crowEye.transform.position = new Vector3(30f,5.5f,28f);
 			}
-			if (myTimer >= 0.5f && myTimer <= 0.55f){
+			if (myTimer >= 0.5f && myTimer - Time.deltaTime < 0.5f){
 				string[] crowDigging = new string[] {"Caw4","Caw5","Caw6","Caw7"};
 				Grid.SFX.PlaySFXRandom (crowDigging, null, false, null, 1.0f);
 			}
@@ -206,7 +206,7 @@ public class UI_Main_Crow : MonoBehaviour {
 				renderer.material.SetTexture ("_baseText", crow_c5);
 				crowEye.transform.position = new Vector3(30f,5.5f,28f);
 			}
-			if (myTimer >= 0.5f && myTimer <= 0.55f){
+			if (myTimer >= 0.5f && myTimer - Time.deltaTime < 0.5f){
 				string[] crowDigging = new string[] {"Caw4","Caw5","Caw6","Caw7"};
 				Grid.SFX.PlaySFXRandom (crowDigging, null, false, null, 1.0f);
 			}
