@@ -40,20 +40,20 @@ public class UI_Main_Menu_Demo : MonoBehaviour {
 			}
 
 			if(wheelrotation < wheelDestination){
-				wheelrotation += 1 * (Time.deltaTime * 250);
+				wheelrotation += Mathf.Max(1, Time.deltaTime * 250);
 				wheelrotation = Mathf.Round(wheelrotation);
 			}
 			if(wheelrotation > wheelDestination){
-				wheelrotation -= 1 * (Time.deltaTime * 250);
+				wheelrotation -= Mathf.Max(1, Time.deltaTime * 250);
 				wheelrotation = Mathf.Round(wheelrotation);
 			}
 
 			if(wheelDestination == 0 && wheelrotation < -190){
-				wheelrotation -= 1 * (Time.deltaTime * 500);
+				wheelrotation -= Mathf.Max(1, Time.deltaTime * 500);
 				wheelrotation = Mathf.Round(wheelrotation);
 			}
 			if(wheelDestination == -270 && wheelrotation > -80){
-				wheelrotation += 1 * (Time.deltaTime * 500);
+				wheelrotation += Mathf.Max(1, Time.deltaTime * 500);
 				wheelrotation = Mathf.Round(wheelrotation);
 			}
 
