@@ -47,6 +47,14 @@ public class FluidFlowZone : UnityEngine.MonoBehaviour {
         }
     }
 
+    private void OnDestroy() {
+        // The manager skips the volume of a destroyed collider; its callbacks must go too.
+        if (m_fluidManager) {
+            m_fluidManager.m_destroyParticleDelegateList.Remove(new FluidManager.ParticleDelegate(RemoveFluidParticleFromTile));
+            m_fluidManager.RemoveFluidCollisionDelegate(new CollisionResolver.FluidCollisionDelegate(OnFluidCollision));
+        }
+    }
+
     // Update is called once per frame
     private void Update() {
         transform.position = transform.position; // So that the collider would update along with the rigidbody

@@ -102,10 +102,15 @@ public class FluidParticleUnity : MonoBehaviour {
 			Debug.LogError("FluidParticleUnity can't need a FluidEmitter");
 		}
 
-		m_fluidEmitter = m_fluidManager.GetEmitterFromFluidParticle(FluidParticle);
-		m_originalMargin = m_fluidEmitter.m_particleMargin;
+		if (m_fluidParticle != null) {
+			m_fluidEmitter = m_fluidManager.GetEmitterFromFluidParticle(FluidParticle);
+			m_originalMargin = m_fluidEmitter.m_particleMargin;
+		}
 
-		SetSize (m_width, m_height);
+		// SetSize skips the size it already holds: build the one set through Width and Height
+		float width = m_width, height = m_height;
+		m_width = m_height = float.NaN;
+		SetSize (width, height);
 		Reset ();
 	}
 
@@ -144,18 +149,18 @@ public class FluidParticleUnity : MonoBehaviour {
 			FluidParticle.m_size = m_width * l;
 
 			m_fluidParticle.m_legacyParticle.position = pos;
-		}
 
-		if (FluidParticle.NeighborCount < m_minNeiborCount) {
-			m_life -= Time.deltaTime;
-		} else if (m_life < m_lifeTime) {
-			m_life += Time.deltaTime;
-		}
-		
-		m_life = Mathf.Clamp (m_life, 0, m_lifeTime);
+			if (FluidParticle.NeighborCount < m_minNeiborCount) {
+				m_life -= Time.deltaTime;
+			} else if (m_life < m_lifeTime) {
+				m_life += Time.deltaTime;
+			}
+			
+			m_life = Mathf.Clamp (m_life, 0, m_lifeTime);
 
-		if ( m_life <= 0f || FluidParticle.m_penetrationLength >  FluidParticle.m_margin * 1.5f) {
-			m_fluidManager.DestroyFluidParticle(this, false);
+			if ( m_life <= 0f || FluidParticle.m_penetrationLength >  FluidParticle.m_margin * 1.5f) {
+				m_fluidManager.DestroyFluidParticle(this, false);
+			}
 		}
 	}
 

@@ -141,6 +141,25 @@ public class FluidTests : GameTest
 		Host.Frames(300);
 
 		Assert.True(Particles().Average(p => p.m_position.x) > 0.5f);
+		FluidFlowZone flow = zone.GetComponent<FluidFlowZone>();
+		Object.Destroy(zone);
+		Host.Frame();
+		Assert.DoesNotContain(m_manager.m_destroyParticleDelegateList, d => d.Target == flow);
+		Assert.Empty(Host.Errors);
+	}
+
+	// a particle object the scene holds: sized through its properties, or still without its particle
+	[Fact]
+	public void ParticleObjectIsBuiltAtItsSetSizeAndWaitsForItsParticle()
+	{
+		FluidParticleUnity sized = (FluidParticleUnity)Object.Instantiate(Emitter(Vector3.zero, 0).m_particlePrefab);
+		FluidParticleUnity waiting = (FluidParticleUnity)Object.Instantiate(sized);
+		sized.Width = sized.Height = 0.4f;
+		sized.FluidParticle = new FluidParticle(new FluidParticleEmitter(0));
+		Host.Frames(2);
+
+		Assert.Equal(new Vector3(0.4f, 0.4f, 0.1f), ((BoxCollider)sized.collider).size);
+		Assert.Null(waiting.FluidParticle);
 		Assert.Empty(Host.Errors);
 	}
 
