@@ -21,6 +21,8 @@ public class Metaballs: UnityEngine.MonoBehaviour {
      * \param height The height of the billboard.
      */
     public void SetSize(float width, float height){
+        m_width = width;
+        m_height = height;
         UnityEngine.MeshFilter meshFilter = (UnityEngine.MeshFilter)GetComponent(typeof(UnityEngine.MeshFilter));
 
         if (!meshFilter){

@@ -345,6 +345,8 @@ public class ComponentTests : GameTest
 		Mesh quad = ball.GetComponent<MeshFilter>().sharedMesh;
 		Assert.Equal(new Vector3(2f, -1f, 0f), quad.vertices[0]);
 		Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, quad.triangles);
+		ball.SetSize(3f, 0.5f);
+		Assert.Equal(new Vector3(3f, -0.5f, 0f), quad.vertices[0]);
 
 		Camera fluidCam = GameObject.Find("FluidCamera").camera;
 		Assert.True(fluidCam.transform.parent == cam.transform && fluid.transform.parent == cam.transform);
