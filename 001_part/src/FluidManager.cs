@@ -282,6 +282,11 @@ public class FluidManager : MonoBehaviour {
 			if (emitOriFromParticle.sqrMagnitude >= fe.m_maxParticleDistance*fe.m_maxParticleDistance) {
 				DestroyFluidParticle(p);
 			}
+
+			// A removed particle's place is taken by the next one
+			if (i < m_fluidParticleSystem.Particles.Count && m_fluidParticleSystem.Particles[i] != p) {
+				--i;
+			}
 		}
 
 		if (gameObject.particleEmitter) {
@@ -308,9 +313,9 @@ public class FluidManager : MonoBehaviour {
 		if (fe.m_rotationBasedGravity) {
 			if (!fe.m_targetRotationGravity) {
 				Debug.LogError("You need to setup a Target Rotation Gravity Gamebobject before you use  Rotation Based Gravity.");
+			} else {
+				gravity = fe.m_targetRotationGravity.rotation * (Vector3) gravity;
 			}
-
-			gravity = fe.m_targetRotationGravity.rotation * (Vector3) m_gravity;
 		} 
 
 		p.m_gravity			= gravity;
