@@ -37,7 +37,7 @@ public class KeyInput : MonoBehaviour
 		{
 			if(MasterInput.GetKey(keyButton.m_key))
 			{
-				if(keyButton.m_continuousInput && fixedUpdate)
+				if(keyButton.m_continuousInput)
 				{
 					MasterInput.SetButton(keyButton.m_action);
 				}

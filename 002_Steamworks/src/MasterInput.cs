@@ -212,10 +212,10 @@ public class MasterInput : MonoBehaviour
 
     public static void SetMouseButtonDown(int button)
     {
-        // A new or forgotten button becomes BS_DOWN, and a second call in the same frame keeps
-        // BS_DOWN. Renewing a hold in a later frame finds BS_GOING_UP and stores BS_WAS_DOWN, so
-        // GetMouseButtonDown fires once per hold.
-        if (((!Instance.m_mouseButtons.ContainsKey(button))) || Instance.m_mouseButtons[button] == ButtonState.BS_NONE || Instance.m_mouseButtons[button] == ButtonState.BS_DOWN)
+        // A new, released or forgotten button becomes BS_DOWN, and a second call in the same frame
+        // keeps BS_DOWN. Renewing a hold in a later frame finds BS_GOING_UP and stores BS_WAS_DOWN,
+        // so GetMouseButtonDown fires once per hold.
+        if (((!Instance.m_mouseButtons.ContainsKey(button))) || Instance.m_mouseButtons[button] == ButtonState.BS_UP || Instance.m_mouseButtons[button] == ButtonState.BS_NONE || Instance.m_mouseButtons[button] == ButtonState.BS_DOWN)
         {
             Instance.m_mouseButtons[button] = ButtonState.BS_DOWN;
         }
@@ -264,7 +264,7 @@ public class MasterInput : MonoBehaviour
     {
         // Same transitions as SetMouseButtonDown; PadInput calls this from Update for one-shot
         // buttons.
-        if (((!Instance.m_virtualButton.ContainsKey(buttonName))) || Instance.m_virtualButton[buttonName] == ButtonState.BS_NONE || Instance.m_virtualButton[buttonName] == ButtonState.BS_DOWN)
+        if (((!Instance.m_virtualButton.ContainsKey(buttonName))) || Instance.m_virtualButton[buttonName] == ButtonState.BS_UP || Instance.m_virtualButton[buttonName] == ButtonState.BS_NONE || Instance.m_virtualButton[buttonName] == ButtonState.BS_DOWN)
         {
             Instance.m_virtualButton[buttonName] = ButtonState.BS_DOWN;
         }
@@ -277,7 +277,7 @@ public class MasterInput : MonoBehaviour
     public static void SetButton(string buttonName)
     {
         // Always stores BS_DOWN, so every renewal counts as a fresh press. PadInput calls this on
-        // each fixed step for continuous buttons.
+        // each frame and fixed step for continuous buttons.
         Instance.m_virtualButton[buttonName] = ButtonState.BS_DOWN;
     }
 

@@ -117,9 +117,10 @@ public class PadInput : MonoBehaviour
     }
 
     /// <summary>
-    /// Continuous buttons are renewed with SetButton only on fixed steps, and other buttons use
-    /// SetButtonDown only from Update, so a hold gives one down event. The colour and delegate run
-    /// on both passes, so the delegate can run more than once per frame.
+    /// Continuous buttons are renewed with SetButton on both passes, so a hold lasts through frames
+    /// without a fixed step, and other buttons use SetButtonDown only from Update, so a hold gives
+    /// one down event. The colour and delegate run on both passes, so the delegate can run more
+    /// than once per frame.
     /// </summary>
     void InternalUpdate(bool fixedUpdate)
     {
@@ -134,7 +135,7 @@ public class PadInput : MonoBehaviour
                 Touch touch = Input.GetTouch(i);
                 if (button.m_guiTexture.HitTest(touch.position))
                 {
-                    if (button.m_continuousInput && fixedUpdate)
+                    if (button.m_continuousInput)
                     {
                         MasterInput.SetButton(button.m_buttonAction);
                     }
@@ -149,7 +150,7 @@ public class PadInput : MonoBehaviour
             // A held mouse button over the texture counts the same as a touch.
             if (Input.mousePresent && Input.GetMouseButton(button.m_mouseButton) && button.m_guiTexture.HitTest(Input.mousePosition))
             {
-                if (button.m_continuousInput && fixedUpdate)
+                if (button.m_continuousInput)
                 {
                     MasterInput.SetButton(button.m_buttonAction);
                 }
@@ -234,10 +235,14 @@ public class PadInput : MonoBehaviour
 
     void UpdateColliders()
     {
-        // Old blockers are destroyed first so a resize leaves none behind.
+        // Old blockers are destroyed first so a resize leaves none behind; the editor allows only
+        // DestroyImmediate in edit mode.
         foreach (Collider collider in m_colliderList)
         {
-            Destroy(collider.gameObject);
+            if (Application.isPlaying)
+                Destroy(collider.gameObject);
+            else
+                DestroyImmediate(collider.gameObject);
         }
         m_colliderList.Clear();
 
@@ -260,9 +265,9 @@ public class PadInput : MonoBehaviour
             GameObject collider = new GameObject(button.m_buttonAction + "_blocker");
             collider.transform.parent = this.transform;
             collider.transform.position = pos;
-            pos = collider.transform.localPosition;
+            pos = collider.transform.position;
             pos.z = m_camera.transform.position.z + m_camera.nearClipPlane + 0.01f; // clip pos to nearclip of camera + 1cm
-            collider.transform.localPosition = pos;
+            collider.transform.position = pos;
             collider.AddComponent<BoxCollider>();
             Vector3 size = new Vector3(width * button.m_blockerSCaleFactor.x, height * button.m_blockerSCaleFactor.y, 0f);
             ((BoxCollider)collider.collider).size = size;

@@ -164,6 +164,31 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
+	public void PadOnTheCameraPutsItsBlockerJustInFrontOfIt()
+	{
+		PadInput pad = NewPad();
+		pad.transform.parent = Camera.main.transform;
+		pad.transform.localPosition = Vector3.zero;
+		Host.Frame();
+		Assert.Equal(-10f + Camera.main.nearClipPlane + 0.01f, pad.transform.Find("Jump_blocker").position.z, 4);
+	}
+
+	[Fact]
+	public void HeldContinuousKeyAndPadButtonStayHeldInFramesWithoutAFixedStep()
+	{
+		Start();
+		PadInput pad = NewPad();
+		pad.m_padButtons[0].m_continuousInput = true;
+		Host.SetKey("d", true);
+		Host.Touches.Add(new Touch { position = new Vector2(1100f, 100f) });
+		for (int i = 0; i < 10; i++)
+		{
+			Host.Frame(1f / 120f);
+			Assert.True(MasterInput.GetButton("Right") && MasterInput.GetButton("Jump"), "frame " + i);
+		}
+	}
+
+	[Fact]
 	public void ControllerCursorMovesInsideTheScreenHighlightsATileAndMouse1TurnsIt()
 	{
 		Mouse_Pointer pointer = null;
