@@ -1,8 +1,8 @@
 /*
  * Steps through every Renderer found at start, shows the selected one's name and enabled state on
  * a GUIText, and toggles it or all renderers on named MasterInput buttons. The handlers only move
- * the index or flip flags; Update then wraps the index and rewrites the label when m_needUpdate is
- * set.
+ * and wrap the index or flip flags; Update then rewrites the label when m_needUpdate is set and
+ * there is a renderer to show.
  */
 using UnityEngine;
 
@@ -53,7 +53,7 @@ public class SceneDebugger : MonoBehaviour
             Apply();
         }
 
-        if (m_needUpdate)
+        if (m_needUpdate && m_renderList.Length > 0)
         {
             m_needUpdate = false;
             // Wraps both ways: with three renderers, Previous from 0 gives 2 and Next from 2 gives
@@ -78,13 +78,15 @@ public class SceneDebugger : MonoBehaviour
 
     public void Next()
     {
-        ++m_index;
+        if (++m_index >= m_renderList.Length)
+            m_index = 0;
         m_needUpdate = true;
     }
 
     public void Previous()
     {
-        --m_index;
+        if (--m_index < 0)
+            m_index = m_renderList.Length - 1;
         m_needUpdate = true;
     }
 
