@@ -214,6 +214,10 @@ public class Achievements : MonoBehaviour {
 		{
 			SetAchievementComplete(ACH_NAMES.ACH_DIE);
 		}
+		else
+		{
+			Instance.CommitAchievement(ACH_NAMES.ACH_DIE);
+		}
 	}
 
 	//DEBuG

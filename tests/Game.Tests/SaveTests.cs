@@ -136,6 +136,8 @@ public class SaveTests : GameTest
 			Achievements.SetDeathAchievement(death);
 		}
 		Assert.False(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_DIE));
+		// the deaths so far are kept over a restart
+		Restart();
 		Achievements.SetDeathAchievement(Achievements.ACH_DEATH_TYPE.SPIKES);
 		Assert.True(OnSteam(Achievements.ACH_NAMES.ACH_DIE));
 
