@@ -10,6 +10,7 @@ public class Geyser : MonoBehaviour {
 	
 	bool activate = false;
 	bool kill = false;
+	bool m_burning = false;
 	public float timetoactivate = 0.5f;
 	public int secondsactivated = 4;
 	
@@ -21,7 +22,8 @@ public class Geyser : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if (activate){
+		if (activate && !m_burning){
+			m_burning = true;
 			StartCoroutine(WaitandBurn(timetoactivate));
 			StartCoroutine(NotKilling());
 		}
@@ -53,6 +55,7 @@ public class Geyser : MonoBehaviour {
 		particleEmitter.emit = false;
 		kill = false;	
 		activate = false;
+		m_burning = false;
 	
 	}
 	

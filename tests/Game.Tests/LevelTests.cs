@@ -226,6 +226,25 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void GeyserHeldDownBurnsItsTimeThenRestsBeforeItBurnsAgain()
+	{
+		ParticleEmitter fx = null;
+		LevelScene.Load(() => {
+			Vector3 at = new Vector3(-1.2f, -2.67f, 0f);
+			fx = LevelScene.Box("Geyser", "Untagged", LevelScene.Tile(5), at, Vector3.one * 0.5f, true).AddComponent<ParticleEmitter>();
+			fx.emit = false;
+			fx.gameObject.AddComponent<Geyser>();
+			LevelScene.Crate(LevelScene.Tile(5), at);
+		});
+		Until(60, () => fx.emit);
+		Until(300, () => !fx.emit);
+		for (int i = 0; i < 20; i++, Host.Frame()) Assert.False(fx.emit);
+		Until(30, () => fx.emit);
+		Assert.True(fx.emit);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void FeathersOpenThePortalAndTheCrowCarriesHerToTheNextLevel()
 	{
 		SaveGame.SetInt("Player World", 1, false);
