@@ -63,7 +63,7 @@ public class Trigger_KillPlayer : MonoBehaviour {
 			}
 				// Ball or tile or ...
 					else {
-				bool rotating = transform.parent.GetComponent<Mouse_RotationBase>().TileIsRotating;
+				bool rotating = transform.parent.tag == "Tile" && transform.parent.GetComponent<Mouse_RotationBase>().TileIsRotating;
 				if (transform.parent.tag == "Tile" && rotating) {
 					// A rotating tile does not kill the player
 				} else {

@@ -209,6 +209,8 @@ public class LevelTests : GameTest
 		Die(() => LevelScene.Hazard(Player_Movement.KillTypes.Normal, null, near), Player_Movement.KillTypes.Normal, true);
 		Die(() => LevelScene.Hazard(Player_Movement.KillTypes.Spikes, LevelScene.Tile(5), near), Player_Movement.KillTypes.Spikes, true);
 		Die(() => LevelScene.Hazard(Player_Movement.KillTypes.Fire, LevelScene.Tile(5), near), Player_Movement.KillTypes.Fire, true);
+		// one carried by a ball kills as well
+		Die(() => LevelScene.Hazard(Player_Movement.KillTypes.Fire, LevelScene.Child("Ball", LevelScene.Tile(5), near).transform, near), Player_Movement.KillTypes.Fire, true);
 		Die(() => LevelScene.Beam(true, LevelScene.Tile(5), near, Vector3.right), Player_Movement.KillTypes.Beam);
 		Die(() => {
 			Hazard_Boulder boulder = LevelScene.Boulder(LevelScene.Tile(5), near + new Vector3(-0.5f, -0.17f, 0f));
