@@ -437,7 +437,7 @@ public class Player_Movement : MonoBehaviour {
 			if(Physics.Raycast(new Vector3(transform.position.x, transform.position.y - 5 * levelScale, transform.position.z), -Vector3.up , out RBC))
 			{
 				Quaternion delta = Quaternion.FromToRotation(transform.up, RBC.normal) * transform.rotation;
-                if (delta.eulerAngles.z > -25 && delta.eulerAngles.z < 25 && estadoPlayer == PlayerState.Normal && onAir == false && RBC.collider.gameObject.tag != "Movables") // Adjust the up position
+                if ((delta.eulerAngles.z > 335 || delta.eulerAngles.z < 25) && estadoPlayer == PlayerState.Normal && onAir == false && RBC.collider.gameObject.tag != "Movables") // Adjust the up position
                 {
                     transform.rotation = delta;
                 }

@@ -83,6 +83,16 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void OnASlopeTiltedClockwiseSheStandsAlongIt()
+	{
+		LevelScene.Load(() => LevelScene.Box("Slope", "Untagged", LevelScene.Tile(5), new Vector3(0f, -3f, 0f), new Vector3(1.5f, 0.2f, 1f), false).transform.rotation = Quaternion.Euler(0f, 0f, -10f));
+		Transform girl = LevelScene.Girl.transform;
+		Host.Frames(10);
+		Assert.Equal(350f, girl.eulerAngles.z, 0);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void WalkingOffTheLedgeSheFallsToTheBottomAndTheLevelRestarts()
 	{
 		LevelScene.Load(null);
