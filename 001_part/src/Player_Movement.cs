@@ -407,7 +407,7 @@ public class Player_Movement : MonoBehaviour {
                 distanceToFront = RT.distance;
                 if(RT.collider && !RT.collider.isTrigger)
                 {
-                    if ((RT.collider.gameObject.tag != "Tile" && RT.collider.gameObject.tag != "Ladder" && RT.collider.gameObject.tag != "BeamTarget"  && RT.collider.gameObject.tag != "Movables") && (distanceToFront < 4.75f *levelScale || (RFront.transform.tag != "BeamTarget" && distanceToFMovables < 4.75f * levelScale)))
+                    if ((RT.collider.gameObject.tag != "Tile" && RT.collider.gameObject.tag != "Ladder" && RT.collider.gameObject.tag != "BeamTarget"  && RT.collider.gameObject.tag != "Movables") && (distanceToFront < 4.75f *levelScale || (RFront.collider && RFront.transform.tag != "BeamTarget" && distanceToFMovables < 4.75f * levelScale)))
                     { // Blocking object in front of the player?
                         frontBlock = true;
                     }

@@ -83,6 +83,20 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void ALowWallWithNothingAboveItStopsHer()
+	{
+		// a third feather out of reach keeps the portal shut
+		LevelScene.Load(() => {
+			LevelScene.Feather(LevelScene.Tile(1), new Vector3(-4f, 2f, 0f));
+			LevelScene.Box("Wall", "Untagged", LevelScene.Tile(4), new Vector3(-5.8f, -2.77f, 0f), new Vector3(0.2f, 0.4f, 1f), false);
+		});
+		Player_Movement p = LevelScene.Player;
+		Hold("Left", 200);
+		Assert.True(p.frontBlock && !p.onAir);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void OnASlopeTiltedClockwiseSheStandsAlongIt()
 	{
 		LevelScene.Load(() => LevelScene.Box("Slope", "Untagged", LevelScene.Tile(5), new Vector3(0f, -3f, 0f), new Vector3(1.5f, 0.2f, 1f), false).transform.rotation = Quaternion.Euler(0f, 0f, -10f));
