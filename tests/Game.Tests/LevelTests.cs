@@ -97,6 +97,19 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AtALedgeWithNothingBelowOneSideSheStillStands()
+	{
+		LevelScene.Load(() => GameObject.Find("LevelBounds_Bottom").GetComponent<BoxCollider>().size = new Vector3(4f, 1f, 4f));
+		Player_Movement p = LevelScene.Player;
+		Host.SetButton("Right", true);
+		Until(200, () => p.transform.position.x > 1.95f);
+		Host.SetButton("Right", false);
+		Host.Frames(5);
+		Assert.True(p.transform.position.x < 2.15f && !p.onAir && p.canJump);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void OnASlopeTiltedClockwiseSheStandsAlongIt()
 	{
 		LevelScene.Load(() => LevelScene.Box("Slope", "Untagged", LevelScene.Tile(5), new Vector3(0f, -3f, 0f), new Vector3(1.5f, 0.2f, 1f), false).transform.rotation = Quaternion.Euler(0f, 0f, -10f));
