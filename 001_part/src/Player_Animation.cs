@@ -132,10 +132,10 @@ public class Player_Animation : MonoBehaviour
                 uIndex++;
                 if (uIndex >= uvAnimationTileX)
                 {
+                    uIndex = 0;
                     if (uvAnimationTileY > 1)
                     {
                         vIndex++;
-                        uIndex = 0;
                     }
                     if (vIndex >= uvAnimationTileY)
                     {

@@ -120,6 +120,15 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AOneRowSheetPlaysOverAndOver()
+	{
+		LevelScene.Load(() => LevelScene.Girl.GetComponent<Player_Animation>().girlIdleX = 4);
+		Material material = LevelScene.Girl.renderer.material;
+		for (int i = 0; i < 60; i++, Host.Frame()) Assert.InRange(material.GetTextureOffset("_baseText").x, 0f, 0.75f);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void WalkingOffTheLedgeSheFallsToTheBottomAndTheLevelRestarts()
 	{
 		LevelScene.Load(null);
