@@ -390,6 +390,7 @@ public class Player_Animation : MonoBehaviour
             {
                 StopAnimation = true;
                 GetComponent<Player_Movement>().Killtype = Player_Movement.KillTypes.Normal;
+                return; // the later types' checks would clear the stop
             }
         }
         else
@@ -416,6 +417,7 @@ public class Player_Animation : MonoBehaviour
             {
                 StopAnimation = true;
                 GetComponent<Player_Movement>().Killtype = Player_Movement.KillTypes.Normal;
+                return;
             }
         }
         else
