@@ -43,10 +43,6 @@ public class Player_FluidDestructor : MonoBehaviour
 
     void Kill ()
     {
-		// Pick a random sound.
-		string[] sfx = {"LavaHit1", "LavaHit2", "LavaHit3", "LavaHit4", "LavaHit5"};
-		Grid.SFX.PlaySFXRandom(sfx);
-
 		// Die!
         Player_Movement pMovement = GetComponent<Player_Movement>();
         if (pMovement.estadoPlayer == Player_Movement.PlayerState.Death)
@@ -54,6 +50,10 @@ public class Player_FluidDestructor : MonoBehaviour
             // We're already dead.
             return;
         }
+
+		// Pick a random sound.
+		string[] sfx = {"LavaHit1", "LavaHit2", "LavaHit3", "LavaHit4", "LavaHit5"};
+		Grid.SFX.PlaySFXRandom(sfx);
 
         if (pMovement.estadoPlayer == Player_Movement.PlayerState.Ladder)
         {
