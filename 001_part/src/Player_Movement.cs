@@ -83,6 +83,7 @@ public class Player_Movement : MonoBehaviour {
 	private bool spawnedDeathExplosion;
 	private bool spawnedDeathByBeam;
 	private bool spawnedDeathByFire;
+	private bool instantiateFade = false; // one fade overlay while RestartLevel repeats
 	private bool LevelProper = false;
 	
 	public bool Jumped = false;
@@ -255,7 +256,6 @@ public class Player_Movement : MonoBehaviour {
 	void RestartLevel(){
 		Color fadeColor = new Color(0,0,0,1);
 		float duration = 1.0f;
-		bool instantiateFade = false;
 		Camera.main.GetComponent<UI_Fader>().StartFade(fadeColor, duration);
 		Grid.m_fadeDuration = duration+1.0f;
 		Grid.m_fadeOutTheMusic = true;
