@@ -129,7 +129,7 @@ public class Trigger_Ladder : MonoBehaviour
 			{
 				locked = true;
 			}
-			else if(CurrentTileSide == FirstTileSide+2)
+			else if(CurrentTileSide == (FirstTileSide+1)%4+1)
 			{
 				locked = true;
 			}
@@ -145,7 +145,7 @@ public class Trigger_Ladder : MonoBehaviour
 			{
 				locked = false;
 			}
-			else if(CurrentTileSide == FirstTileSide+2)
+			else if(CurrentTileSide == (FirstTileSide+1)%4+1)
 			{
 				locked = false;
 			}
@@ -187,7 +187,7 @@ public class Trigger_Ladder : MonoBehaviour
 			{
 				horizontal = true;
 			}
-			else if(CurrentTileSide == FirstTileSide+2)
+			else if(CurrentTileSide == (FirstTileSide+1)%4+1)
 			{
 				horizontal = true;
 			}

@@ -226,6 +226,24 @@ public class LevelTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
+	[Fact]
+	public void ALadderSetOnATurnedTileTakesHerWhenTheTileTurnsBack()
+	{
+		LevelScene.Load(null);
+		Transform tile = LevelScene.Tile(4);
+		for (int i = 0; i < 2; i++, Host.Frames(25)) Click(tile);
+		Trigger_Ladder ladder = LevelScene.Ladder(tile, new Vector3(-5.4f, -2f, 0f), 4f);
+		Host.Frame();
+		Assert.Equal(3, ladder.FirstTileSide);
+		for (int i = 0; i < 2; i++, Host.Frames(25)) Click(tile);
+		Host.SetButton("Left", true);
+		Until(200, () => LevelScene.Girl.transform.position.x < -2.6f);
+		Host.SetButton("Left", false);
+		Hold("Forward", 10);
+		Assert.Equal(Player_Movement.PlayerState.Ladder, LevelScene.Player.estadoPlayer);
+		Assert.Empty(Host.Errors);
+	}
+
 	// a hazard placed in her way, or one she walks left into, kills her with its kill type; the death effect plays
 	// and the level loads again
 	static void Die(Action place, Player_Movement.KillTypes type, bool walk = false)
