@@ -464,8 +464,8 @@ public class Player_Movement : MonoBehaviour {
 				TouchingTile = "";	
 			}
 			else if(RBL.collider != null || RBR.collider != null) { // if there isnt another collider.
-			if(RBL.collider == null) RBL = RBR; // past a ledge one ray sees nothing: go by the other
-			if(RBR.collider == null) RBR = RBL;
+				if(RBL.collider == null) RBL = RBR; // past a ledge one ray sees nothing: go by the other
+				if(RBR.collider == null) RBR = RBL;
 				if(RBL.collider.gameObject.tag != "Tile" || RBR.collider.gameObject.tag != "Tile") {
 					if(RBL.collider.gameObject.name != "LevelBounds_Bottom" || RBR.collider.gameObject.name != "LevelBounds_Bottom") {
 						if(RBL.collider.gameObject.tag != "BeamTarget" && RBR.collider.gameObject.tag != "BeamTarget" && RBL.collider.gameObject.tag != "Ladder" && RBR.collider.gameObject.tag != "Ladder")
