@@ -34,6 +34,9 @@ public class UI_World_Highlight : MonoBehaviour {
 	/// </summary>
 	public Estado estadoWorld = Estado.Enabled;
 	public Color fadeColor;
+	// the appear and select sounds play once, not on every frame of the fade or the zoom
+	bool m_appearPlayed = false;
+	bool m_selectPlayed = false;
 	
 	void Start () {
 		mycursor = GameObject.FindWithTag("MouseCursor");
@@ -115,8 +118,10 @@ public class UI_World_Highlight : MonoBehaviour {
 			myText.renderer.material.color = new Color (myText.renderer.material.color.r,myText.renderer.material.color.g,myText.renderer.material.color.b,0);
 		}
 		if(estadoWorld == Estado.Unlock){
-			// This runs on every frame of the fade, not only once.
-			Grid.SFX.PlaySFX("WorldTree_WorldAppear");
+			if(!m_appearPlayed){
+				m_appearPlayed = true;
+				Grid.SFX.PlaySFX("WorldTree_WorldAppear");
+			}
 			if(renderer.material.GetTexture("_baseText") == playedTexture){
 				renderer.material.SetTexture("_baseText", enabledTexture);
 			}
@@ -152,14 +157,14 @@ public class UI_World_Highlight : MonoBehaviour {
 				// last step can overshoot slightly.
 				if (myCanvas.renderer.material.color.a < 0.6f) {
 					myCanvas.renderer.material.color = new Color (myCanvas.renderer.material.color.r,
-					                                               myCanvas.renderer.material.color.b,
 					                                               myCanvas.renderer.material.color.g,
+					                                               myCanvas.renderer.material.color.b,
 					                                               myCanvas.renderer.material.color.a + 0.5f*Time.deltaTime);
 				}
 				if (myText.renderer.material.color.a < 1) {
 					myText.renderer.material.color = new Color (myText.renderer.material.color.r,
-					                                             myText.renderer.material.color.b,
 					                                             myText.renderer.material.color.g,
+					                                             myText.renderer.material.color.b,
 					                                             myText.renderer.material.color.a + 1*Time.deltaTime);
 				}
 			}else{
@@ -177,20 +182,23 @@ public class UI_World_Highlight : MonoBehaviour {
 					// visible, while the text fades fully out at twice that rate.
 					if (myCanvas.renderer.material.color.a > 0.2f) {
 						myCanvas.renderer.material.color = new Color (myCanvas.renderer.material.color.r,
-						                                               myCanvas.renderer.material.color.b,
 						                                               myCanvas.renderer.material.color.g,
+						                                               myCanvas.renderer.material.color.b,
 						                                               myCanvas.renderer.material.color.a - 1*Time.deltaTime);
 					}
 					if (myText.renderer.material.color.a > 0) {
 						myText.renderer.material.color = new Color (myText.renderer.material.color.r,
-						                                             myText.renderer.material.color.b,
 						                                             myText.renderer.material.color.g,
+						                                             myText.renderer.material.color.b,
 						                                             myText.renderer.material.color.a - 2*Time.deltaTime);
 					}
 				}
 			}
 			if (MouseIsClick) {
-				Grid.SFX.PlaySFX("WorldTree_WorldSelect");
+				if(!m_selectPlayed){
+					m_selectPlayed = true;
+					Grid.SFX.PlaySFX("WorldTree_WorldSelect");
+				}
 				// After a click, the icon zooms toward EnterScale at 3 × deltaTime of the gap,
 				// which is slower than the hover easing, and the text fades at 3 per second.
 				if (transform.localScale.x < EnterScale) {
@@ -202,8 +210,8 @@ public class UI_World_Highlight : MonoBehaviour {
 				}
 				if (myText.renderer.material.color.a > 0) {
 					myText.renderer.material.color = new Color (myText.renderer.material.color.r,
-					                                             myText.renderer.material.color.b,
 					                                             myText.renderer.material.color.g,
+					                                             myText.renderer.material.color.b,
 					                                             myText.renderer.material.color.a - 3*Time.deltaTime);
 				}
 				// The angle uses EnterRotation before the post-increment, so the field grows by 1
@@ -220,12 +228,12 @@ public class UI_World_Highlight : MonoBehaviour {
 				IconColor = new Color(IconColor.r, IconColor.g, IconColor.b, 1);
 				renderer.material.color = IconColor;
 				myCanvas.renderer.material.color = new Color(myCanvas.renderer.material.color.r,
-				                                              myCanvas.renderer.material.color.b,
 				                                              myCanvas.renderer.material.color.g,
+				                                              myCanvas.renderer.material.color.b,
 				                                              0.1f);
 				myText.renderer.material.color = new Color (myText.renderer.material.color.r,
-				                                             myText.renderer.material.color.b,
 				                                             myText.renderer.material.color.g,
+				                                             myText.renderer.material.color.b,
 				                                             0);
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +9,7 @@ public class MenuTests : GameTest
 {
 	static readonly string[] Worlds = { "Midgard", "Jotun", "Hel", "Nif", "Muspel", "Vana", "Alf", "Svartalf", "Asgard" };
 	static readonly string[] Hubs = { "Midgard", "Jotunheim", "Helgard", "Niefelheim", "Muspelheim", "Vanaheim", "Alfheim", "Svartalfheim", "Asgard" };
+	static readonly Color Label = new Color(0.9f, 0.6f, 0.3f);
 
 	public override void Dispose()
 	{
@@ -128,8 +130,8 @@ public class MenuTests : GameTest
 			world.OverScale = 1.5f;
 			world.fadeColor = Color.white;
 			icon.renderer.material.SetTexture("_baseText", world.enabledTexture);
-			Part("Canvas", icon.transform, icon.transform.position.x, 1f, 0f);
-			Part("Text", icon.transform, icon.transform.position.x, 1f, 0f);
+			Part("Canvas", icon.transform, icon.transform.position.x, 1f, 0f).renderer.material.color = Label;
+			Part("Text", icon.transform, icon.transform.position.x, 1f, 0f).renderer.material.color = Label;
 		}
 		GameObject box = Part("MessageBox", null, 0f, -3f, 0f);
 		box.AddComponent<Animator>();
@@ -152,14 +154,31 @@ public class MenuTests : GameTest
 		tree.ExitGame = GameObject.Find("6 ExitGame");
 	}
 
-	// the world tree over scene 0's HoldAll, after its first frame
+	// the world tree over scene 0's HoldAll with the tree's sounds, which Grid finds, after its first frame
 	static UI_WorldTree WorldTree()
 	{
 		Host.AddScene("WorldTree", BuildWorldTree);
 		Program.BuildHoldAll();
+		SFXFiles sfx = GameObject.Find("__SFXFiles").GetComponent<SFXFiles>();
+		sfx.m_sfxAudios = sfx.m_sfxAudios.Concat(new[] { "WorldTree_WorldAppear", "WorldTree_WorldSelect" }.Select(n =>
+			new SFXFiles.SFXConfig { m_sfxName = n, m_audioClip = new AudioClip { name = n, length = 0.2f } })).ToArray();
+		NewGrid();
 		Host.StartScene("WorldTree");
 		Host.Frame();
 		return UnityEngine.Object.FindObjectOfType<UI_WorldTree>();
+	}
+
+	static bool Playing(string sound) { return Grid.SFX.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == sound); }
+
+	// frames until the scene changes: the icon's label fades, its colour stays
+	static void Labels(UI_World_Highlight icon, int frames)
+	{
+		for (int i = 0; i < frames && Application.loadedLevelName == "WorldTree"; i++)
+		{
+			foreach (Transform part in new[] { icon.myCanvas, icon.myText })
+				Assert.Equal(new Color(Label.r, Label.g, Label.b, part.renderer.material.color.a), part.renderer.material.color);
+			Host.Frame();
+		}
 	}
 
 	[Fact]
@@ -175,16 +194,25 @@ public class MenuTests : GameTest
 		Assert.Equal(UI_World_Highlight.Estado.Locked, Icon("Muspel").estadoWorld);
 		Assert.Equal(0f, Icon("Muspel").renderer.material.color.a);
 		Assert.Equal(5, SaveGame.GetInt("Hel_Level", 0));
-		Host.Frames(62);
+		// the appear sound plays once as the icon fades in
+		Assert.True(Playing("WorldTree_WorldAppear"));
+		Host.Frames(20);
+		Assert.False(Playing("WorldTree_WorldAppear"));
+		Host.Frames(42);
 		Assert.Equal(UI_World_Highlight.Estado.Enabled, Icon("Nif").estadoWorld);
 
 		UI_World_Highlight jotun = Icon("Jotun");
 		Point(jotun.transform.position);
-		Host.Frames(10);
+		Labels(jotun, 10);
 		Assert.True(jotun.MouseIsOver && GameObject.FindWithTag("MouseCursor").GetComponent<Mouse_Pointer>().highlighted);
 		Assert.True(jotun.transform.localScale.x > 1.2f && jotun.myText.renderer.material.color.a > 0.1f);
+		Point(Vector3.zero);
+		Labels(jotun, 5);
 		Click(jotun.gameObject);
-		Frames(120, () => Application.loadedLevelName != "WorldTree");
+		Assert.True(Playing("WorldTree_WorldSelect"));
+		Labels(jotun, 20);
+		Assert.False(Playing("WorldTree_WorldSelect"));
+		Labels(jotun, 120);
 		Assert.Equal("J_L4", Application.loadedLevelName);
 		Assert.Equal(new[] { 2, 4, 2 }, new[] { SaveGame.GetInt("Player World", 0), SaveGame.GetInt("Player Level", 0), SaveGame.GetInt("Nif", 0) });
 		Assert.Empty(Host.Errors);
