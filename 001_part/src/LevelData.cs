@@ -398,6 +398,7 @@ public class LevelData : MonoBehaviour {
 		if(Player_level < 0)
 		{
 			Player_World-- ;
+			Player_level = 9; // the previous world's last level
 		}	
 	
 		Save_Level(Player_level);

@@ -502,6 +502,7 @@ public class MenuTests : GameTest
 	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_MAIN_MENU, 1, 1, "Menu")]
 	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_NEXT_LEVEL, 1, 1, "M_L2")]
 	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_PREVIOUS_LEVEL, 5, 2, "MP_L1")]
+	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_PREVIOUS_LEVEL, 3, 0, "J_L9")]
 	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_MIDGARDR, 5, 2, "Midgard")]
 	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_HELGARDR, 1, 1, "Helgard")]
 	[InlineData(DebugMenu.DEBUG_ACTION.DA_GO_JOTUNHEIM, 1, 1, "Jotunheim")]
