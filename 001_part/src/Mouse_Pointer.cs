@@ -290,7 +290,6 @@ public class Mouse_Pointer : MonoBehaviour
 				}
 				
 				transform.Translate(Move_X, Move_Z, 0, Space.World);
-				transform.Translate(Move_X, Move_Z, 0, Space.World);
 				
 				if (Move_X != 0.0f || Move_Z != 0.0f)
 				{

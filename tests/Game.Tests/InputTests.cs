@@ -205,7 +205,7 @@ public class InputTests : GameTest
 		Host.SetButton("Left", true);
 		Host.Frame();
 		Host.SetButton("Left", false);
-		Assert.True(pointer.transform.position.x < right - 2f);
+		Assert.Equal(right - pointer.moveSpeed * Time.deltaTime, pointer.transform.position.x, 3);
 		Assert.True(tile.controllerDisableThis);
 
 		pointer.transform.position = new Vector3(0f, 2f, -20f);
