@@ -68,7 +68,7 @@ public class UI_Chapter_Menu : MonoBehaviour {
 
 	// Startup, Do it
 	void Start () {
-		renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.b, renderer.material.color.g, 0);
+		renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, 0);
 		mycursor = GameObject.FindWithTag("MouseCursor");
 		Overlay = transform.Find("OVERLAY");
 		Midgard = GameObject.Find("Midgard");
@@ -869,7 +869,7 @@ public class UI_Chapter_Menu : MonoBehaviour {
 			if (Svartalf.renderer.material.color.a > 0) {
 				Svartalf.renderer.material.color = new Color(Svartalf.renderer.material.color.r, Svartalf.renderer.material.color.g, Svartalf.renderer.material.color.b, Svartalf.renderer.material.color.a - ChapterFadeSpeed * Time.deltaTime);
 			}
-			if (C8_Unlocked)
+			if (C9_Unlocked)
 			{
 				if (Asgard.renderer.material.color.a < 0.75f) {
 					Asgard.renderer.material.color = new Color(Asgard.renderer.material.color.r, Asgard.renderer.material.color.g, Asgard.renderer.material.color.b, Asgard.renderer.material.color.a + ChapterFadeSpeed * Time.deltaTime);
@@ -914,7 +914,7 @@ public class UI_Chapter_Menu : MonoBehaviour {
 			}
 		}
 		// IF LOCKED DONT SHOW IT
-		if ((!C1_Unlocked && selectedChapter == 1) || (!C2_Unlocked && selectedChapter == 5) || (!C3_Unlocked && selectedChapter == 2) || (!C4_Unlocked && selectedChapter == 4) || (!C5_Unlocked && selectedChapter == 3) || (!C6_Unlocked && selectedChapter == 6) || (!C7_Unlocked && selectedChapter == 7) || (!C2_Unlocked && selectedChapter == 8) || (!C2_Unlocked && selectedChapter == 9))
+		if ((!C1_Unlocked && selectedChapter == 1) || (!C2_Unlocked && selectedChapter == 5) || (!C3_Unlocked && selectedChapter == 2) || (!C4_Unlocked && selectedChapter == 4) || (!C5_Unlocked && selectedChapter == 3) || (!C6_Unlocked && selectedChapter == 6) || (!C7_Unlocked && selectedChapter == 7) || (!C8_Unlocked && selectedChapter == 8) || (!C9_Unlocked && selectedChapter == 9))
 		{
 			collider.enabled = false;
 		}
@@ -929,7 +929,7 @@ public class UI_Chapter_Menu : MonoBehaviour {
 				Overlay.renderer.material.color = new Color(Overlay.renderer.material.color.r, Overlay.renderer.material.color.g, Overlay.renderer.material.color.b, (Overlay.renderer.material.color.a+(1.0f* Time.deltaTime)));
 			}
 			if (renderer.material.color.a<1.0f) {
-				renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.b, renderer.material.color.g, (renderer.material.color.a+(2.0f* Time.deltaTime)));
+				renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, (renderer.material.color.a+(2.0f* Time.deltaTime)));
 			}
 		}
 		else if (MouseIsClick == false) {
@@ -937,14 +937,14 @@ public class UI_Chapter_Menu : MonoBehaviour {
 				Overlay.renderer.material.color = new Color(Overlay.renderer.material.color.r, Overlay.renderer.material.color.g, Overlay.renderer.material.color.b, Overlay.renderer.material.color.a-(1.0f* Time.deltaTime));
 			}
 			if (renderer.material.color.a>0.0f) {
-				renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.b, renderer.material.color.g, (renderer.material.color.a-(2.0f* Time.deltaTime)));
+				renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, (renderer.material.color.a-(2.0f* Time.deltaTime)));
 			}
 		}
 		
 		// Chapters selected and screen faded.. open chapter and stuff
 		if (MouseIsClick == true) {
 			if (renderer.material.color.a>0.0f) {
-				renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.b, renderer.material.color.g, (renderer.material.color.a-(3.0f* Time.deltaTime)));
+				renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, (renderer.material.color.a-(3.0f* Time.deltaTime)));
 			}
 			if (mycursor != null) {
 				mycursor.SetActive(false);
