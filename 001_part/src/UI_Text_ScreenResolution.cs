@@ -23,6 +23,9 @@ public class UI_Text_ScreenResolution : MonoBehaviour {
 
         resolutions = Screen.resolutions;
         TotalResolutions = resolutions.Length;
+        // a click steps on from the shown resolution
+        int shown = Array.FindIndex(resolutions, r => r.width.ToString()+"x"+r.height.ToString() == m_textMesh.text);
+        if (shown >= 0) WhichResolution = shown;
 
 
 	}

@@ -33,13 +33,13 @@ public class Unlocker : MonoBehaviour {
 		if (this.m_elapseTime > this.m_time) {
 			if(!Unlock){
 				Grid.SFX.PlaySFX("WorldTree_WorldAppear");
-				// In Research mode nothing is changed and Unlock stays false. Otherwise the switch
-				// happens only once, because Unlock is set.
+				// In Research mode nothing is changed and Unlock stays false, so the sound comes again
+				// only after another full hold. Otherwise the switch happens only once, because Unlock is set.
 				if(AppVersion.BUILD_MODE != AppVersion.DEBUG_MODE.Research){
 					AppVersion.BUILD_MODE = AppVersion.DEBUG_MODE.Debug;
 					Unlock = true;
-					this.m_elapseTime = 0;
 				}
+				this.m_elapseTime = 0;
 			}
 		}
 	}
