@@ -144,7 +144,7 @@ public class FluidTests : GameTest
 		FluidFlowZone flow = zone.GetComponent<FluidFlowZone>();
 		Object.Destroy(zone);
 		Host.Frame();
-		Assert.DoesNotContain(m_manager.m_destroyParticleDelegateList, d => d.Target == flow);
+		Assert.DoesNotContain(m_manager.m_destroyParticleDelegateList, d => ReferenceEquals(d.Target, flow));
 		Assert.Empty(Host.Errors);
 	}
 
