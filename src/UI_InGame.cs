@@ -194,7 +194,7 @@ public class UI_InGame : MonoBehaviour
 		/////////
 		MENU.SetActive(false);
 	
-	if( Level_Data.Get_Saved_World()>1 &&  Level_Data.Get_ChapterLevel() == 0 && Level_Data.Get_ChapterWorld() == 0 && AppVersion.BUILD_MODE != AppVersion.DEBUG_MODE.RELEASE) // if is not world 1 and is chapter 0 or is releasing
+	if( Level_Data.Get_Saved_World()>1 &&  Level_Data.Get_ChapterLevel() == 0 && Level_Data.Get_ChapterWorld() == 0 && AppVersion.BUILD_MODE != AppVersion.DEBUG_MODE.RELEASE) // if is not world 1 and is chapter 0 and is not releasing
 		unlockedTree = true;
 	ExitGame.SetActive(false);
 	///////////
@@ -268,7 +268,7 @@ public class UI_InGame : MonoBehaviour
 	{
 		foreach (GameObject go in MovableObjects) 
 		{
-			// if this is a boulder, let it be set kinematic...
+			// if this is a boulder, let it be set non-kinematic...
 			if(go.GetComponent<Hazard_Boulder>())
 			{
 				go.rigidbody.isKinematic = false;
@@ -284,7 +284,7 @@ public class UI_InGame : MonoBehaviour
 					go.rigidbody.velocity = go.GetComponent<Entity_Orb>().savedVelocity;
 				}
 			}
-			// any other movable, as the pause left it
+			// any other movable falls again
 			if(!go.GetComponent<Hazard_Boulder>() && !go.GetComponent<Entity_Orb>())
 			{
 				go.rigidbody.isKinematic = false;
