@@ -292,8 +292,8 @@ public class UI_SpecialPoems : MonoBehaviour {
             MasterInput.GetKeyDown("return") || MasterInput.GetMouseButtonDown(0) || MasterInput.GetButtonDown("Mouse1"))
         {
 			if(m_keyWasPressed == true){
-	            string[] ArrayKeys = { "PoemScreens_Click1", "PoemScreens_Click2"};
-	            Grid.SFX.PlaySFXRandom(ArrayKeys, null, false, (string)null, 1f);
+	            string[] clickSounds = { "PoemScreens_Click1", "PoemScreens_Click2"};
+	            Grid.SFX.PlaySFXRandom(clickSounds, null, false, (string)null, 1f);
 	            m_keyWasPressed = false;
 			}
         }
