@@ -293,7 +293,7 @@ public class UI_SpecialPoems : MonoBehaviour {
         {
 			if(m_keyWasPressed == true){
 	            string[] clickSounds = { "PoemScreens_Click1", "PoemScreens_Click2"};
-	            Grid.SFX.PlaySFXRandom(clickSounds, null, false, (string)null, 1f);
+	            Grid.SFX.PlaySFXRandom(clickSounds, null, false, null, 1f);
 	            m_keyWasPressed = false;
 			}
         }
