@@ -101,16 +101,14 @@ public class UI_Text_ScreenResolution : MonoBehaviour {
 	public static int GetResolutionWidth(string resString) {
 		int xIndex = resString.IndexOf("x");
 		string WidthText = resString.Substring(0, xIndex);
-		int returnInt    = int.Parse(WidthText);
-		return returnInt;
+		return int.Parse(WidthText);
 	}
 	
 	public static int GetResolutionHeight(string resString) {
 		int xIndex = resString.IndexOf("x");
         int IndexOffset = resString.Length - xIndex - 1;
 		string HeightText = resString.Substring(xIndex+1, IndexOffset);
-		int returnInt    = int.Parse(HeightText);
-		return returnInt;
+		return int.Parse(HeightText);
 	}
 
 	public void SavePlayerPreference(){
