@@ -44,11 +44,9 @@ public class UI_Text_ApplySettings : MonoBehaviour {
 		string resolution = SaveGame.GetString("Screen Resolution", Screen.currentResolution.width.ToString() + "x" + Screen.currentResolution.height.ToString());
 		cachedResW = UI_Text_ScreenResolution.GetResolutionWidth(resolution);
 		
-		string vSyncKey = m_vSync.m_playerPreferenceString;
-		cachedVS = SaveGame.GetString(vSyncKey, string.Empty);
+		cachedVS = SaveGame.GetString(m_vSync.m_playerPreferenceString, string.Empty);
 		
-		string fullscreenKey = m_fullscreen.m_playerPreferenceString;
-		cachedFS = SaveGame.GetString(fullscreenKey, string.Empty);
+		cachedFS = SaveGame.GetString(m_fullscreen.m_playerPreferenceString, string.Empty);
 	}
 
 	private void OnMouseOver() {
