@@ -18,7 +18,7 @@ public class UI_Text_Highlight : MonoBehaviour {
 	public bool scaleInk = false;
 	public int scaleAmtX = 100;
 	public int scaleAmtY = 100;
-	private Vector3 CurrentScale;
+	private Vector3 originalInkScale;
 	
 	public GameObject SelectionInk;
 	
@@ -30,7 +30,7 @@ public class UI_Text_Highlight : MonoBehaviour {
 
         mycursor = GameObject.FindWithTag("MouseCursor");
 		SelectionInk = GameObject.Find("INK");
-		CurrentScale = SelectionInk.transform.localScale;
+		originalInkScale = SelectionInk.transform.localScale;
 		renderer.material.color = Normal;	
 	}
 
@@ -103,7 +103,7 @@ public class UI_Text_Highlight : MonoBehaviour {
         if (mycursor)
 		mycursor.GetComponent<Mouse_Pointer>().highlighted = false;
 
-		if(scaleInk) SelectionInk.transform.localScale = CurrentScale;
+		if(scaleInk) SelectionInk.transform.localScale = originalInkScale;
 		
 	}
 
@@ -172,7 +172,7 @@ public class UI_Text_Highlight : MonoBehaviour {
 		if(mycursor)
 			mycursor.GetComponent<Mouse_Pointer>().highlighted = false;
 		
-		if(scaleInk) SelectionInk.transform.localScale = CurrentScale;
+		if(scaleInk) SelectionInk.transform.localScale = originalInkScale;
 		
 	}
 
@@ -189,7 +189,7 @@ public class UI_Text_Highlight : MonoBehaviour {
 	private void OnDisable()
 	{
 		if( SelectionInk != null ) {
-			SelectionInk.transform.localScale = CurrentScale;
+			SelectionInk.transform.localScale = originalInkScale;
 			SelectionInk.renderer.enabled = false;
 		}
 	}
