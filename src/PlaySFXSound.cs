@@ -13,8 +13,7 @@ public class PlaySFXSound : MonoBehaviour {
 		
 	void Start () 
 	{
-		AudioSource audio = new AudioSource();
-		audio = gameObject.AddComponent<AudioSource>();
+		AudioSource audio = gameObject.AddComponent<AudioSource>();
 		audio.loop = m_isLoop;
 		int LayerSound = UnityEngine.Random.Range(0, m_audioClip.Length);
 		audio.clip = m_audioClip[LayerSound];
