@@ -15,8 +15,8 @@ public class PlaySFXSound : MonoBehaviour {
 	{
 		AudioSource audio = gameObject.AddComponent<AudioSource>();
 		audio.loop = m_isLoop;
-		int LayerSound = UnityEngine.Random.Range(0, m_audioClip.Length);
-		audio.clip = m_audioClip[LayerSound];
+		int clipIndex = UnityEngine.Random.Range(0, m_audioClip.Length);
+		audio.clip = m_audioClip[clipIndex];
 		audio.volume = Grid.SFXVolume;	
 		audio.Play();
 		if (m_isEmitter)
