@@ -25,7 +25,7 @@ public class PlaySFXSound : MonoBehaviour {
 			if (FluidManager.Exists())
 			{
 				FluidManager.GetInstance().AddEmitParticleDelegate(
-						new FluidManager.ParticleEmitDelegate(OnEmitPerticle)
+						new FluidManager.ParticleEmitDelegate(OnEmitParticle)
 						);					
 			}
 		}
@@ -52,7 +52,7 @@ public class PlaySFXSound : MonoBehaviour {
 		}
 	}
 	
-	private void OnEmitPerticle(FluidParticleUnity fpu, FluidParticleEmitter emitter)
+	private void OnEmitParticle(FluidParticleUnity fpu, FluidParticleEmitter emitter)
 	{
 		if (emitter.MaxWasReached(0.9f))
 		{
