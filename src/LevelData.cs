@@ -228,8 +228,6 @@ public class LevelData : MonoBehaviour {
 	
 	public int GetWorldLevel(int World){
 				
-		int Levelworld = new int();
-		
 		switch (World){
 		case 2:					
 			return SaveGame.GetInt("Jot_Level", 0);
@@ -253,7 +251,7 @@ public class LevelData : MonoBehaviour {
 			return SaveGame.GetInt("Svar_Level", 0);
 							
 		default:					
-			return Levelworld = 0;
+			return 0;
 		}
 	}
 		
