@@ -85,7 +85,7 @@ public class Entity_Beam : MonoBehaviour {
 		BeamGrowIncrement=BeamGrowIncrement*levelScale;
 		
 		if(DeathBeam){
-			renderer.material = (Material)Resources.Load<Material>("EFX/BeamDark");
+			renderer.material = Resources.Load<Material>("EFX/BeamDark");
 			if(GameObject.Find("LevelProper"))
 			{
 				endEFXpath = "EFX/ScaleDown/BeamDark_Hit";
@@ -100,7 +100,7 @@ public class Entity_Beam : MonoBehaviour {
 			}
 		}
 		else{
-			renderer.material = (Material)Resources.Load<Material>("EFX/BeamLight");
+			renderer.material = Resources.Load<Material>("EFX/BeamLight");
 			if(GameObject.Find("LevelProper"))
 			{
 				endEFXpath = "EFX/ScaleDown/BeamLight_Hit";
@@ -122,7 +122,7 @@ public class Entity_Beam : MonoBehaviour {
 	void Start () {
 		m_soundTag=transform.ToString();
 		m_idleHumSound=new AudioSource();
-		m_idleHumSound=gameObject.AddComponent<AudioSource>() as AudioSource;
+		m_idleHumSound=gameObject.AddComponent<AudioSource>();
 		StartCoroutine(Charging(ChargingTimer));
 	}
 	
@@ -227,7 +227,7 @@ public class Entity_Beam : MonoBehaviour {
 					isChild=true;
 					startefxSpawned=false;
 					ChildObj = Instantiate(gameObject, Rayhit.point, Quaternion.LookRotation(transform.TransformDirection(BeamDirection))) as GameObject;	
-					Entity_Beam scriptChild=ChildObj.GetComponent<Entity_Beam>() as Entity_Beam;
+					Entity_Beam scriptChild=ChildObj.GetComponent<Entity_Beam>();
 					isChild=false;
 					startefxSpawned=true;
 					ChildObj.transform.parent=transform;		
