@@ -121,7 +121,6 @@ public class Entity_Beam : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		m_soundTag=transform.ToString();
-		m_idleHumSound=new AudioSource();
 		m_idleHumSound=gameObject.AddComponent<AudioSource>();
 		StartCoroutine(Charging(ChargingTimer));
 	}
