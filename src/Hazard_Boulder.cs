@@ -161,8 +161,7 @@ public class Hazard_Boulder : MonoBehaviour {
                 Instantiate(Resources.Load("EFX/BoulderImpact") as GameObject, contactPoint.point, Quaternion.identity);
 
                 //random collider hits
-                AudioSource audio = new AudioSource();
-                audio = gameObject.AddComponent<AudioSource>();
+                AudioSource audio = gameObject.AddComponent<AudioSource>();
 
                 // The pitch is random from 0.7 to 1.7 and rounded to one decimal, so 1.23 gives
                 // 1.2.
