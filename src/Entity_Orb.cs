@@ -85,7 +85,7 @@ public class Entity_Orb : MonoBehaviour {
 			RespawnOrb();
 
 			int value = SaveGame.GetInt(Achievements.ACH_NAMES.ACH_ORB.ToString("F") , 0);
-			Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_ORB, (value + 1), 9, 1); // Orbs count up
+			Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_ORB, (value + 1), Achievements.MAX_FREE_ORBS, 1); // Orbs count up
 
 		}
 		
