@@ -99,7 +99,7 @@ public class Entity_BeamWall : MonoBehaviour
     void OnDrawGizmos()
     {
 
-        var item = collider as BoxCollider;
+        var boxCollider = collider as BoxCollider;
         Gizmos.matrix = this.transform.localToWorldMatrix;
 
 
@@ -113,7 +113,7 @@ public class Entity_BeamWall : MonoBehaviour
             Gizmos.color = new Color(1, 0.75f, 0.25f, 0.5f);
         }
 
-        Gizmos.DrawCube(new Vector3(item.center.x, item.center.y, item.center.z), new Vector3(item.size.x, item.size.y, item.size.z));
+        Gizmos.DrawCube(new Vector3(boxCollider.center.x, boxCollider.center.y, boxCollider.center.z), new Vector3(boxCollider.size.x, boxCollider.size.y, boxCollider.size.z));
 
 
 
