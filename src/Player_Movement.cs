@@ -463,7 +463,7 @@ public class Player_Movement : MonoBehaviour {
 				landSFX = false;
 				TouchingTile = "";	
 			}
-			else if(RBL.collider != null || RBR.collider != null) { // if there isnt another collider.
+			else if(RBL.collider != null || RBR.collider != null) { // if either ray below hit a collider.
 				if(RBL.collider == null) RBL = RBR; // past a ledge one ray sees nothing: go by the other
 				if(RBR.collider == null) RBR = RBL;
 				if(RBL.collider.gameObject.tag != "Tile" || RBR.collider.gameObject.tag != "Tile") {
