@@ -84,8 +84,8 @@ public class MasterInput : MonoBehaviour
 
         // Keys are copied first because assigning to an entry while enumerating the dictionary's
         // Keys would invalidate the enumerator.
-        List<Int32> list = new List<int>(m_mouseButtons.Keys);
-        foreach (int key in list)
+        List<Int32> mouseButtonKeys = new List<int>(m_mouseButtons.Keys);
+        foreach (int key in mouseButtonKeys)
         {
             // Trace of one tap: set to BS_DOWN in frame 1, so GetButtonDown is true; it becomes
             // BS_GOING_UP here, so frame 2 reports GetButtonUp and GetButton; then BS_UP, then
@@ -105,9 +105,9 @@ public class MasterInput : MonoBehaviour
             }
         }
 
-        List<string> list2 = new List<string>(m_virtualButton.Keys);
+        List<string> virtualButtonKeys = new List<string>(m_virtualButton.Keys);
 
-        foreach (string key in list2)
+        foreach (string key in virtualButtonKeys)
         {
             if (m_virtualButton[key].Equals(ButtonState.BS_DOWN) || m_virtualButton[key].Equals(ButtonState.BS_WAS_DOWN))
             {
