@@ -36,7 +36,7 @@ public class UI_WorldTree : MonoBehaviour
     public GameObject mycursor;
     Transform menuRamp;
     float RampX;
-    float RampZ;
+    float RampY;
     GameObject mobileBG;
     float mobileBGX;
     float mobileBGZ;
@@ -140,7 +140,7 @@ public class UI_WorldTree : MonoBehaviour
         menuRamp = transform.Find("Menu_Ramp");
         cameraSize = camera.orthographicSize;
         RampX = menuRamp.localScale.x;
-        RampZ = menuRamp.localScale.y;
+        RampY = menuRamp.localScale.y;
 
         mobileBG = GameObject.Find("BACKGROUND MOBILE");
         mobileBGX = mobileBG.transform.localScale.x;
@@ -419,7 +419,7 @@ void SaveWorldStates(){
 
         
 #region Scaling Background for different resolution
-        menuRamp.localScale = new Vector3(RampX * camera.orthographicSize / cameraSize, RampZ * camera.orthographicSize / cameraSize, menuRamp.localScale.z);
+        menuRamp.localScale = new Vector3(RampX * camera.orthographicSize / cameraSize, RampY * camera.orthographicSize / cameraSize, menuRamp.localScale.z);
         mobileBG.transform.localScale = new Vector3(mobileBGX * camera.orthographicSize / cameraSize, mobileBG.transform.localScale.y, mobileBGZ * camera.orthographicSize / cameraSize);
 #endregion
 
