@@ -826,11 +826,11 @@ void SaveWorldStates(){
 
             if (fCurrentAspectRatio < 1.6f)
             {
-                treeAnimation.runtimeAnimatorController = animatorController_4_3 as RuntimeAnimatorController;
+                treeAnimation.runtimeAnimatorController = animatorController_4_3;
             }
             else
             {
-                treeAnimation.runtimeAnimatorController = animatorController_16_9 as RuntimeAnimatorController;
+                treeAnimation.runtimeAnimatorController = animatorController_16_9;
             }
         }
         #endregion
