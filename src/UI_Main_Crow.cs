@@ -157,8 +157,8 @@ public class UI_Main_Crow : MonoBehaviour {
 				crowEye.transform.position = new Vector3(30f,5.5f,28f);
 			}
 			if (myTimer >= 0.5f && myTimer - Time.deltaTime < 0.5f){
-				string[] crowDigging = new string[] {"Caw4","Caw5","Caw6","Caw7"};
-				Grid.SFX.PlaySFXRandom (crowDigging, null, false, null, 1.0f);
+				string[] cawSounds = new string[] {"Caw4","Caw5","Caw6","Caw7"};
+				Grid.SFX.PlaySFXRandom (cawSounds, null, false, null, 1.0f);
 			}
 			if (myTimer >= 0.65f){
 				renderer.material.SetTexture ("_baseText", crow_c4);
@@ -207,8 +207,8 @@ public class UI_Main_Crow : MonoBehaviour {
 				crowEye.transform.position = new Vector3(30f,5.5f,28f);
 			}
 			if (myTimer >= 0.5f && myTimer - Time.deltaTime < 0.5f){
-				string[] crowDigging = new string[] {"Caw4","Caw5","Caw6","Caw7"};
-				Grid.SFX.PlaySFXRandom (crowDigging, null, false, null, 1.0f);
+				string[] cawSounds = new string[] {"Caw4","Caw5","Caw6","Caw7"};
+				Grid.SFX.PlaySFXRandom (cawSounds, null, false, null, 1.0f);
 			}
 			if (myTimer >= 0.65f){
 				renderer.material.SetTexture ("_baseText", crow_c4);
@@ -235,8 +235,8 @@ public class UI_Main_Crow : MonoBehaviour {
 				crowEye.transform.position = new Vector3(30f,5.5f,28f);
 			}
 			if (myTimer >= 1.15f && myTimer <= 1.2f){
-				string[] crowDigging = new string[] {"Caw4","Caw5","Caw6","Caw7"};
-				Grid.SFX.PlaySFXRandom (crowDigging, null, false, null, 1.0f);
+				string[] cawSounds = new string[] {"Caw4","Caw5","Caw6","Caw7"};
+				Grid.SFX.PlaySFXRandom (cawSounds, null, false, null, 1.0f);
 			}
 			if (myTimer >= 1.3f){
 				renderer.material.SetTexture ("_baseText", crow_c4);
