@@ -29,7 +29,7 @@ public class UI_World_Highlight : MonoBehaviour {
 	public Transform myText;
 	public enum Estado {Locked, Unlock, Enabled, Played}
 	/// <summary>
-	/// Locked and Unlock fall through to Enabled within the same frame when the fade finishes,
+	/// Unlock falls through to Enabled within the same frame when the fade finishes,
 	/// because the checks in Update are separate ifs and not an else chain.
 	/// </summary>
 	public Estado estadoWorld = Estado.Enabled;
