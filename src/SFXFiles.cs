@@ -61,10 +61,9 @@ public class SFXFiles : MonoBehaviour
 		audioSource.Play();
 	}
 	
-	// audioSource: an AudioSource to play on (callers pass a null string too)
-	public void PlaySFXRandom(string[] sfxNames, string tag = null, bool isToRestart = false, object audioSource = null, float volume = 1f)
+	public void PlaySFXRandom(string[] sfxNames, string tag = null, bool isToRestart = false, AudioSource audioSource = null, float volume = 1f)
 	{
-		PlaySFX(sfxNames[UnityEngine.Random.Range(0, sfxNames.Length)], tag, isToRestart, audioSource as AudioSource, volume);
+		PlaySFX(sfxNames[UnityEngine.Random.Range(0, sfxNames.Length)], tag, isToRestart, audioSource, volume);
 	}
 	
 	public void PlayLoopSFX(AudioSource audioSource, string sfxName)
