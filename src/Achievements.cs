@@ -83,7 +83,7 @@ public class Achievements : MonoBehaviour {
 	private void CommitAchievement(ACH_NAMES achievementName)
 	{		
 		SaveGame.SetInt(achievementName.ToString("F"), m_achievementDict[achievementName], noSaving : false);
-		if(IsAchievementComplemeted(achievementName))
+		if(IsAchievementCompleted(achievementName))
 		{
 			Instance.SetAchievement(achievementName);
 		}
@@ -178,7 +178,7 @@ public class Achievements : MonoBehaviour {
 		}
 	}
 	
-	public static bool IsAchievementComplemeted(ACH_NAMES achievementName)
+	public static bool IsAchievementCompleted(ACH_NAMES achievementName)
 	{
 		return  Instance.m_achievementDict[achievementName] == ACH_COMPLETE;
 	}
@@ -224,14 +224,14 @@ public class Achievements : MonoBehaviour {
 	public static void TestAllDeathAchievement()
 	{		
 		Achievements.SetDeathAchievement(ACH_DEATH_TYPE.BEAM);
-		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementComplemeted(ACH_NAMES.ACH_DIE));	
+		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementCompleted(ACH_NAMES.ACH_DIE));	
 		Achievements.SetDeathAchievement(ACH_DEATH_TYPE.BOULDER);
-		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementComplemeted(ACH_NAMES.ACH_DIE));
+		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementCompleted(ACH_NAMES.ACH_DIE));
 		Achievements.SetDeathAchievement(ACH_DEATH_TYPE.FIRE);
-		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementComplemeted(ACH_NAMES.ACH_DIE));
+		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementCompleted(ACH_NAMES.ACH_DIE));
 		Achievements.SetDeathAchievement(ACH_DEATH_TYPE.SPIKES);
-		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementComplemeted(ACH_NAMES.ACH_DIE));
+		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementCompleted(ACH_NAMES.ACH_DIE));
 		Achievements.SetDeathAchievement(ACH_DEATH_TYPE.SQUASHED);
-		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementComplemeted(ACH_NAMES.ACH_DIE));
+		Debug.Log("Is \""+ACH_NAMES.ACH_DIE.ToString("F") +"\" achievement complete? "+IsAchievementCompleted(ACH_NAMES.ACH_DIE));
 	}
 }

@@ -400,12 +400,12 @@ public class FrontEndTests : GameTest
 		Host.Frames(300);
 		Key("return");
 		Until("Menu");
-		Assert.False(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_CRE));
+		Assert.False(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_CRE));
 
 		Application.LoadLevel("CreditsFromMenu");
 		Host.Frame();
 		Until(() => Application.loadedLevelName == "Menu", 0.1f);
-		Assert.True(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_CRE));
+		Assert.True(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_CRE));
 		Assert.Empty(Host.Errors);
 	}
 

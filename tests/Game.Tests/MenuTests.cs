@@ -263,7 +263,7 @@ public class MenuTests : GameTest
 			Assert.Equal(new[] { 3, w }, new[] { SaveGame.GetInt(Worlds[w - 1], 0), SaveGame.GetInt("ShowMessage", 0) });
 		}
 		for (Achievements.ACH_NAMES a = Achievements.ACH_NAMES.ACH_MID; a <= Achievements.ACH_NAMES.ACH_ASG; a++)
-			Assert.True(Achievements.IsAchievementComplemeted(a));
+			Assert.True(Achievements.IsAchievementCompleted(a));
 		Assert.Equal(1, SaveGame.GetInt("Completed Games", 0));
 		Assert.Equal(1, SaveGame.GetInt("TreeState", 0));
 
@@ -486,9 +486,9 @@ public class MenuTests : GameTest
 		DebugButton(DebugMenu.DEBUG_ACTION.DA_TOOGLE_STEAMSET_ACH);
 		Assert.Contains("\nBloom False ColorCorrection: False Paint FX: False", stats.text);
 		Assert.False(LevelData.GetBloomFX() || LevelData.GetColorFX() || LevelData.GetPaintFX());
-		Assert.True(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_DIE));
+		Assert.True(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_DIE));
 		DebugButton(DebugMenu.DEBUG_ACTION.DA_TOGGLE_STEAMCLEAR_ACH);
-		Assert.False(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_DIE));
+		Assert.False(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_DIE));
 		DebugButton(DebugMenu.DEBUG_ACTION.DA_TOOGLE_STEAMSET_ACH_PROGRESS);
 		Assert.Equal(1, SaveGame.GetInt("ACH_VER", 0));
 		DebugButton(DebugMenu.DEBUG_ACTION.DA_TOOGLE_CONTROLLER);

@@ -94,8 +94,8 @@ public class SaveTests : GameTest
 
 		data.SaveWorldState(9, 3);
 		data.CheckLevelsCompleted();
-		Assert.True(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_ASG) && OnSteam(Achievements.ACH_NAMES.ACH_ASG));
-		Assert.False(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_JOT) || OnSteam(Achievements.ACH_NAMES.ACH_JOT));
+		Assert.True(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_ASG) && OnSteam(Achievements.ACH_NAMES.ACH_ASG));
+		Assert.False(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_JOT) || OnSteam(Achievements.ACH_NAMES.ACH_JOT));
 	}
 
 	[Fact]
@@ -106,7 +106,7 @@ public class SaveTests : GameTest
 		Assert.Equal(0xFFFFFF, SaveGame.GetInt("ACH_CIR", 0));
 		Assert.True(OnSteam(Achievements.ACH_NAMES.ACH_CIR));
 		Restart();
-		Assert.True(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_CIR));
+		Assert.True(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_CIR));
 	}
 
 	[Fact]
@@ -122,7 +122,7 @@ public class SaveTests : GameTest
 		Assert.Equal(8, SaveGame.GetInt("ACH_ORB", 0));
 		Assert.False(OnSteam(Achievements.ACH_NAMES.ACH_ORB));
 		Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_ORB, 9, 9, 3);
-		Assert.True(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_ORB) && OnSteam(Achievements.ACH_NAMES.ACH_ORB));
+		Assert.True(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_ORB) && OnSteam(Achievements.ACH_NAMES.ACH_ORB));
 	}
 
 	[Fact]
@@ -135,14 +135,14 @@ public class SaveTests : GameTest
 			Achievements.SetDeathAchievement(death);
 			Achievements.SetDeathAchievement(death);
 		}
-		Assert.False(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_DIE));
+		Assert.False(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_DIE));
 		// the deaths so far are kept over a restart
 		Restart();
 		Achievements.SetDeathAchievement(Achievements.ACH_DEATH_TYPE.SPIKES);
 		Assert.True(OnSteam(Achievements.ACH_NAMES.ACH_DIE));
 
 		Achievements.ClearAchievements();
-		Assert.False(Achievements.IsAchievementComplemeted(Achievements.ACH_NAMES.ACH_DIE) || OnSteam(Achievements.ACH_NAMES.ACH_DIE));
+		Assert.False(Achievements.IsAchievementCompleted(Achievements.ACH_NAMES.ACH_DIE) || OnSteam(Achievements.ACH_NAMES.ACH_DIE));
 		Assert.Equal(-1, SaveGame.GetInt("ACH_DIE", -1));
 	}
 
