@@ -59,11 +59,11 @@ public class FluidFlowZone : UnityEngine.MonoBehaviour {
     private void Update() {
         transform.position = transform.position; // So that the collider would update along with the rigidbody
 
-        bool m_isActiveFalse = false;
+        bool isActive = false;
 
         foreach (ForceSide fs in m_forceSideList) {
             if (fs.m_side == TileSide.Side_All || fs.m_side == GetSide()) {
-                m_isActiveFalse = true;
+                isActive = true;
                 // Example: direction (1,1), magnitude 2 and rotation 90 degrees give (-1,1)
                 // normalized times 2, about (-1.41, 1.41); at deltaTime 0.02 each particle gains
                 // about (-0.028, 0.028).
@@ -75,7 +75,7 @@ public class FluidFlowZone : UnityEngine.MonoBehaviour {
             }
         }
 
-        m_isActive = m_isActiveFalse;
+        m_isActive = isActive;
     }
 
     /**
