@@ -222,8 +222,7 @@ public class FluidManager : MonoBehaviour {
 			List<Particle> list =
 				new List<Particle>(gameObject.particleEmitter.particles);
 			
-			Particle lp = CreateLegacyParticle(p);
-			list.Add(lp);
+			list.Add(CreateLegacyParticle(p));
 			
 			gameObject.particleEmitter.particles = list.ToArray();
 		}
@@ -257,8 +256,7 @@ public class FluidManager : MonoBehaviour {
 	}
 
 	public FluidEmitter GetEmitterFromFluidParticle (FluidParticle p) {
-		int i = p.Emitter.Id;
-		return m_sphEmitters[i];
+		return m_sphEmitters[p.Emitter.Id];
 	}
 
 	private void SyncFluidParticles() {
