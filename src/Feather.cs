@@ -62,8 +62,8 @@ public class Feather : MonoBehaviour {
 		// OnTriggerStay fires every physics step while the player overlaps, so canCatch is cleared
 		// below and each feather is counted once.
 		if (other.gameObject == Player && canCatch){
-			string[] corrupt  = {"Feather7", "Feather8", "Feather9"};
-			Grid.SFX.PlaySFXRandom(corrupt);
+			string[] catchSounds  = {"Feather7", "Feather8", "Feather9"};
+			Grid.SFX.PlaySFXRandom(catchSounds);
 			
 			// switch scale
 			if (LevelProper) {
