@@ -109,7 +109,7 @@ public class Feather : MonoBehaviour {
 			int numFeathers = SaveGame.GetInt(Achievements.ACH_NAMES.ACH_FLO.ToString(), 0);
 			// Passes the saved feather total, read under the achievement's name, plus one; the
 			// diving total below does the same only while swimming below the liquid surface.
-			Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_FLO, numFeathers + 1, 999, 50);
+			Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_FLO, numFeathers + 1, Achievements.MAX_FEATHER, 50);
 			
 			// Check to see if she is diving at the moment of a feather get.
 			// ----------------------------------------------------
@@ -117,7 +117,7 @@ public class Feather : MonoBehaviour {
 				&& Player.GetComponent<Player_Movement>().OnLiquidSurface == false)
 			{
 				int diving = SaveGame.GetInt(Achievements.ACH_NAMES.ACH_DIP.ToString(), 0);
-				Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_DIP, diving + 1, 9, 1);
+				Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_DIP, diving + 1, Achievements.MAX_FEATHER_UNDERWATER, 1);
 			}
 		}
 	}
