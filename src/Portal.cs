@@ -115,7 +115,7 @@ public enum Estado
                     {
                         JumpAchieved = true;
                         int value = SaveGame.GetInt(Achievements.ACH_NAMES.ACH_VER.ToString("F"), 0);
-                        Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_VER, value + 1, 9, 1);
+                        Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_VER, value + 1, Achievements.MAX_LEVELS_NOJUMP, 1);
                     }
                 }
 
