@@ -50,7 +50,7 @@ public enum Estado
 
 		if(GameObject.FindWithTag("Hugin") != null)
 		{
-            Crow = GameObject.FindWithTag("Hugin") as GameObject;		}
+            Crow = GameObject.FindWithTag("Hugin");		}
         else {
             Crow = Instantiate(Resources.Load("Hugin"), new Vector3(Random.Range(-225, -200), Random.Range(-50, 50), -5), Quaternion.identity) as GameObject;
             Crow.transform.parent = transform.parent;
@@ -140,14 +140,14 @@ public enum Estado
 
 				foreach (GameObject tileObj in TilesInLevel)
 				{
-					MonoBehaviour mono = tileObj.GetComponent<Mouse_Rotation>() as MonoBehaviour;
+					MonoBehaviour mono = tileObj.GetComponent<Mouse_Rotation>();
 					if (mono)
 					{
 						(mono as Mouse_Rotation).TileCanRotate = false;
 					}
 					else
 					{
-						mono = tileObj.GetComponent<Mouse_RotationLiquid>() as MonoBehaviour;
+						mono = tileObj.GetComponent<Mouse_RotationLiquid>();
 						(mono as Mouse_RotationLiquid).TileCanRotate = false;
 					}
 
