@@ -8,7 +8,7 @@ public class Crow_NPC : MonoBehaviour
 
 	void Awake()
 	{
-		if ((GameObject)GameObject.Find("LevelProper"))
+		if (GameObject.Find("LevelProper"))
 		{
 			levelScale = Camera.main.orthographicSize/105.0f;
 			transform.position = new Vector3(transform.position.x*levelScale, transform.position.y*levelScale, transform.position.z*levelScale);
