@@ -16,7 +16,7 @@ public class EFX_ScaleDown : MonoBehaviour {
 		PR = GetComponent<ParticleRenderer> ();
 		PS = GetComponent<ParticleSystem> ();
 
-		if((GameObject)GameObject.Find("LevelProper"))
+		if(GameObject.Find("LevelProper"))
 		{
 			levelScale = 0.047f;
 		}
