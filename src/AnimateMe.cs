@@ -39,7 +39,7 @@ public class AnimateMe : MonoBehaviour {
 		size = new Vector2(1.0f/uvAnimationTileX, 1.0f/uvAnimationTileY);
 		
 		int uIndex = index % uvAnimationTileX;
-		int vIndex = (int)index / uvAnimationTileX;
+		int vIndex = index / uvAnimationTileX;
 		
 		offset = new Vector2(uIndex * size.x, (1.0f - size.y) - (vIndex * size.y));
 		
