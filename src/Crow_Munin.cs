@@ -51,7 +51,7 @@ public class Crow_Munin : MonoBehaviour {
 		case Estado.Travel:
 			transform.rotation = Quaternion.Euler(transform.rotation.x,0, transform.rotation.z);
 			Grid.SFX.PlaySFX("Flap_loop");
-			transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(400, 450), transform.position.y+ Random.Range(100, -150), transform.position.z), (float)55 * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(400, 450), transform.position.y+ Random.Range(100, -150), transform.position.z), 55 * Time.deltaTime);
 			break;
 		}
 	}
