@@ -23,7 +23,7 @@ public class CameraScreen : MonoBehaviour
 	// gui textures used to draw bars
 	private GUITexture m_topTexture;
 	private GUITexture m_bottomTexture;
-	// cache of world unit per pixel value
+	// cache of pixel per world unit value
 	private float m_pixelPerWorldUnit;
 	// resolution cache
 	private int m_resolutionCacheWidth;
