@@ -160,7 +160,7 @@ public class MasterInput : MonoBehaviour
         }
     }
 
-    public static bool forceTouchCabability
+    public static bool forceTouchCapability
     {
         get
         {

@@ -79,7 +79,7 @@ public class Mouse_Pointer : MonoBehaviour
 		highlighted = false;
 		
 		// disable it for tablets
-		if (MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCabability)
+		if (MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCapability)
 		{
 			gameObject.SetActive(false);
 		}

@@ -104,7 +104,7 @@ public class UI_InGame : MonoBehaviour
 		}
 		
 		// don't bother with the spanwing Gamepad prefab if we aren't a touch device.
-		if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCabability)
+		if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCapability)
 		{
 			if(!gamepadPrefab)
 			{
@@ -565,7 +565,7 @@ public class UI_InGame : MonoBehaviour
 	{
 		if(needReset)
 		{
-			if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCabability)
+			if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCapability)
 			{
 				if(!gamepadPrefab)
 				{

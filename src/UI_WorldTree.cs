@@ -109,7 +109,7 @@ public class UI_WorldTree : MonoBehaviour
             Instantiate(m_holdAllPrefab);
         }
 
-        if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCabability){
+        if(MasterInput.HasTouchCapabilities() || MasterInput.forceTouchCapability){
             if(!gamepadPrefab){
                 Debug.LogWarning("Gamepad prefab required for this level. Please configure one!");
             }else{

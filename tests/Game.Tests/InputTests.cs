@@ -8,7 +8,7 @@ public class InputTests : GameTest
 	public override void Dispose()
 	{
 		MasterInput.ForceUseController = false;
-		MasterInput.forceTouchCabability = false;
+		MasterInput.forceTouchCapability = false;
 		Host.Frame(); // UseController follows
 		base.Dispose();
 	}
@@ -53,7 +53,7 @@ public class InputTests : GameTest
 		Host.SetButton("Jump", true);
 		Host.Frame();
 		Assert.True(MasterInput.GetButtonDown("Jump"));
-		MasterInput.forceTouchCabability = true;
+		MasterInput.forceTouchCapability = true;
 		Assert.False(MasterInput.GetButton("Jump"));
 		MasterInput.SetButton("Jump");
 		Assert.True(MasterInput.GetButton("Jump"));
