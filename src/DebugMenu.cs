@@ -173,7 +173,7 @@ public class DebugMenu : MonoBehaviour
                 if (pair.m_debugAction == DEBUG_ACTION.DA_TOOGLE_STEAMSET_ACH_PROGRESS)
                 {
                     int cur_count = SaveGame.GetInt(Achievements.ACH_NAMES.ACH_VER.ToString(), 0);
-                    Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_VER, cur_count + 1, 9);
+                    Achievements.SetAchievementProgress(Achievements.ACH_NAMES.ACH_VER, cur_count + 1, Achievements.MAX_LEVELS_NOJUMP);
                 }
 
 
